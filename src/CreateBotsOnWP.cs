@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class CreateBotsOnWP : MonoBehaviour {
+
+    public GameObject[] cars;
+    public int k;
+    GameObject[] wps;
+    GameObject tg;
+    float i;
+
+    // Use this for initialization
+    void Start() {
+
+        wps = GameObject.FindGameObjectsWithTag("WP");
+
+        foreach (GameObject w in wps) {
+
+
+            // Range excludes its upper bound, so each waypoint spawns a car with chance 1/k (k =
+            // 40 gives 2.5%). k below 2 spawns none.
+            if (Random.Range(0, k) == 1) {
+                tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+
+                tg.GetComponent<Car>().current_wp = w.transform;
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update() {
+
+        // k is forced to 40 each frame, so the inspector value only affects the Start pass. New
+        // passes run every 40 s over waypoints cached in Start.
+        k = 40;
+        i = i + Time.deltaTime;
+        if (i > 40) {
+            i = 0;
+            foreach (GameObject w in wps) {
+
+
+                if (Random.Range(0, k) == 1) {
+                    tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+
+                    tg.GetComponent<Car>().current_wp = w.transform;
+                }
+
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+public class RandomSound : MonoBehaviour {
+
+	public AudioSource snd;
+	public AudioClip[] sounds;
+
+	// Use this for initialization
+	void Start () {
+		StartCoroutine("Play");
+	}
+
+	/// <summary>
+	/// Picks one clip at random, waits one second, then plays it. Random.Range with ints excludes
+	/// the upper bound, so r stays within the array.
+	/// </summary>
+	IEnumerator Play(){
+		int l = sounds.Length;
+		int r = Random.Range (0, l);
+		snd.clip = sounds [r];
+		yield return new WaitForSeconds (1f);
+		snd.Play ();
+	}
+}
