@@ -1,5 +1,4 @@
 using UnityEngine;
-using Control;
 public class BotController : MonoBehaviour
 {
 	public int health;

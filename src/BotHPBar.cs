@@ -1,5 +1,4 @@
 using UnityEngine;
-using Control;
 
 public class BotHPBar : MonoBehaviour
 {

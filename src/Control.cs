@@ -124,6 +124,11 @@ public class Control : MonoBehaviour {
 
 	void Update () 
 	{
+		// Once the fade started by exit or replay has ended, the menu or the level is loaded.
+		if (screenFader.fadeState == ScreenFader.FadeState.InEnd) {
+			if (Quit) cc.LoadMenu ();
+			else if (Replay) cc.Replay (false);
+		}
 		if (by_auto_btn.activeSelf) {
 
 			if (!carcontroll.enabled){

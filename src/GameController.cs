@@ -103,6 +103,42 @@ public class GameController : MonoBehaviour
         LoadMission();
     }
 
+    /// <summary>
+    /// In wave mode a bot is added around the player every botAddDelay seconds. Once a wave is
+    /// cleared, the next one, botmulti bots larger, starts cupoftime seconds later.
+    /// </summary>
+    private void Update()
+    {
+        if (!MakeBotArroundPlayer)
+        {
+            return;
+        }
+
+        if (endwave)
+        {
+            time2newWave += Time.deltaTime;
+            nextwavetext.text = "Wave " + (waveNumber + 1) + ": " + (botInWave + botmulti);
+            if (time2newWave >= cupoftime)
+            {
+                time2newWave = 0f;
+                waveNumber++;
+                botInWave += botmulti;
+                player.GetComponent<PlayerController>().mission_Kills = 0;
+                endwave = false;
+                Nextwave.SetActive(false);
+            }
+
+            return;
+        }
+
+        _t -= Time.deltaTime;
+        if (_t <= 0f)
+        {
+            _t = botAddDelay;
+            MakeBotinWave();
+        }
+    }
+
     public System.Collections.IEnumerator Mission()
     {
         yield return new WaitForSeconds(3f);

@@ -1,9 +1,13 @@
 using UnityEngine;
 
-public class CreateBotsOnWP : MonoBehaviour {
+/// <summary>
+/// Creates traffic cars on WP-tagged waypoints; countbot counts the cars it made that still exist.
+/// </summary>
+public class spawnbotonwp : MonoBehaviour {
 
     public GameObject[] cars;
     public int k;
+    public int countbot;
     GameObject[] wps;
     GameObject tg;
     float i;
@@ -22,6 +26,8 @@ public class CreateBotsOnWP : MonoBehaviour {
                 tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
 
                 tg.GetComponent<Car>().current_wp = w.transform;
+                tg.GetComponent<Car>().spawnbot = this;
+                countbot++;
             }
         }
     }
@@ -42,6 +48,8 @@ public class CreateBotsOnWP : MonoBehaviour {
                     tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
 
                     tg.GetComponent<Car>().current_wp = w.transform;
+                    tg.GetComponent<Car>().spawnbot = this;
+                    countbot++;
                 }
 
             }

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Garage menu: GimmeMoney adds a rewarded video's money to the saved "money" the garage spends.
+/// </summary>
+public class UAZMenuManager : MonoBehaviour
+{
+    public static UAZMenuManager Instance;
+    public int rewardMoney = 500;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void GimmeMoney()
+    {
+        PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money", 0) + rewardMoney);
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from fresh PlayerPrefs and input, with the example's scene builders
+/// registered, and reads what the game logged.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    protected readonly StringWriter Log = new StringWriter();
+
+    protected GameTest()
+    {
+        Console.SetOut(Log);
+        Scenes.Register();
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
+        Time.timeScale = 1;
+        AudioListener.volume = 1;
+        foreach (var axis in new[] { "Vertical", "Horizontal", "LookAround" }) CrossPlatformInputManager.SetAxis(axis, 0);
+        Host.Mouse(0, 0, false);
+        Host.Touch();
+        UI.button = null;
+        UI.butt = 0;
+    }
+
+    public void Dispose() => Console.SetOut(console);
+
+    // Runs typed commands as the example does; returns what they showed.
+    protected static string Run(params string[] lines) =>
+        string.Join("\n", lines.Select(Commands.Run).Where(s => s != null));
+
+    protected static GameObject Obj(string name) => Scenes.Named[name];
+    protected static T Get<T>(string name) => Obj(name).GetComponent<T>();
+
+    protected void City(string scene = "game1") => Run("load " + scene);
+
+    protected void NoErrors() => Assert.DoesNotContain("Exception", Log.ToString());
+}
