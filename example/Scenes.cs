@@ -131,6 +131,7 @@ public static class Scenes
         Add<GBNHZshow>(Obj("GBNHZshow"));
         Add<GBNHZCrosspromoShow>(Obj("GBNHZCrosspromoShow"), c => c.loadTimer = 5);
         Add<ON>(Obj("ON"));
+        Add<ButtonYouTube>(Ui("YouTubeButton", main));
 
         var music = Obj("Music_intro");
         Sound(music, "intro");

@@ -29,6 +29,7 @@ public abstract class GameTest : IDisposable
         Host.Touch();
         UI.button = null;
         UI.butt = 0;
+        Heyzap.HeyzapAds.fill = true;
     }
 
     public void Dispose() => Console.SetOut(console);

@@ -7,6 +7,8 @@ namespace Heyzap
 {
     public static class HeyzapAds
     {
+        // false stands for a network with no ad to give: fetches then bring nothing.
+        public static bool fill = true;
         public static void start(string publisherId, int options) => Debug.Log("Heyzap started for " + publisherId);
         public static void ShowMediationTestSuite() => Debug.Log("Heyzap mediation test suite");
     }
@@ -22,12 +24,13 @@ namespace Heyzap
         readonly HashSet<string> available = new HashSet<string>();
         System.Action<string, string> listener;
 
-        internal void Fetch(string tag) => available.Add(tag);
+        internal void Fetch(string tag) { if (HeyzapAds.fill) available.Add(tag); }
         internal bool IsAvailable(string tag) => available.Contains(tag);
         internal void SetDisplayListener(System.Action<string, string> l) => listener = l;
         internal void Show(string tag)
         {
             if (!available.Remove(tag)) return;
+            Debug.Log("Heyzap shows the " + tag + " ad");
             listener?.Invoke("show", tag);
             listener?.Invoke("hide", tag);
         }
