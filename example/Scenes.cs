@@ -218,7 +218,9 @@ public static class Scenes
         var right = Add<RCCUIController>(Ui("RightArrow", byAuto));
         Add<UAZWheel>(Ui("SteeringWheel", byAuto), w => { w.wheel = Ui("Wheel", byAuto).transform; w.leftController = left; w.rightController = right; });
         var byShoot = Ui("by_shoot_btn", gui);
+        byShoot.transform.position = new Vector3(100, 50, 0);
         var moveBtn = Ui("move_btn", gui);
+        moveBtn.transform.position = new Vector3(-100, 50, 0);
         Add<Resizer>(Ui("Resizer", gui), r => r.btn = new[] { byShoot, moveBtn });
         var miss2 = Label("miss", gui, active: false);
         var loadingText = Label("loading", gui, "Loading...", false);

@@ -1,5 +1,5 @@
 // Stand-in for the outside vehicle-physics package's car controller, camera and UI pedals, plain:
-// no driving physics; speed is read off how far the car moved in the frame.
+// no driving physics; speed is read off how far the car moved in the physics frame.
 using UnityEngine;
 
 public class RCCCarControllerV2 : MonoBehaviour
@@ -10,10 +10,10 @@ public class RCCCarControllerV2 : MonoBehaviour
 
     void Start() { lastPosition = transform.position; }
 
-    // km/h from the distance moved since the last frame.
-    void Update()
+    // km/h from the distance moved since the last physics frame.
+    void FixedUpdate()
     {
-        if (Time.deltaTime > 0) speed = (transform.position - lastPosition).magnitude / Time.deltaTime * 3.6f;
+        speed = (transform.position - lastPosition).magnitude / Time.fixedDeltaTime * 3.6f;
         lastPosition = transform.position;
     }
 
