@@ -28,7 +28,7 @@ namespace UnityEngine
             return new Bounds((min + max) / 2, max - min);
         }
 
-        // Slab test in the box's own space; a ray that starts inside the box does not hit it.
+        // Slab test in the box's own space; a ray that starts inside the box or on it does not hit it.
         internal bool Hit(Ray ray, float maxDistance, out float distance)
         {
             distance = 0;
@@ -47,7 +47,7 @@ namespace UnityEngine
                 tmin = Math.Max(tmin, Math.Min(a, b));
                 tmax = Math.Min(tmax, Math.Max(a, b));
             }
-            if (tmin > tmax || tmin < 0 || tmin > maxDistance) return false;
+            if (tmin > tmax || tmin < 1e-4f || tmin > maxDistance) return false;
             distance = tmin;
             return true;
         }
