@@ -1,0 +1,182 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CopsTests : GameTest
+{
+    static Control Control => Get<Control>("Control");
+    static GameController Game => Get<GameController>("GameController");
+    static GameObject[] Clones(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name + "(Clone)").ToArray();
+    static GameObject Spawn(string prefab, float x, float z) => (GameObject)Object.Instantiate(Obj(prefab), new Vector3(x, 0.5f, z), Quaternion.identity);
+
+    [Fact]
+    public void AggressionRaisesTheWantedLevelToFiveAndWithNoPursuersItFalls()
+    {
+        City();
+        Control.mission = true;
+        (Control.status, Control.aggression) = (2, 7);
+        Run("step 0.1");
+        Assert.Equal(3, Control.status);
+        Control.aggression = 100;
+        Run("step 0.1");
+        Assert.Equal(5, Control.status);
+
+        Control.mission = false;
+        Run("step 8");
+        Assert.Equal((0, 0), (Control.status, Control.aggression));
+    }
+
+    [Fact]
+    public void OnFootCopsSpawnAroundThePlayerAtTheLevelsDelayUpToItsCap()
+    {
+        City();
+        Control.mission = true;
+        Control.status = 2;
+        Run("step 9.5");
+        Assert.Empty(Clones("CopBot"));
+        Run("step 0.6");
+        var cop = Assert.Single(Clones("CopBot"));
+        Assert.Equal((10f, 5), (Game.botAddDelay, Game.botMax));
+        Assert.InRange((cop.transform.position - Obj("FPSController").transform.position).magnitude, 10, 60);
+        Game.botNum = 5;
+        Run("press GameController GameController.MakeBot");
+        Assert.Single(Clones("CopBot"));
+    }
+
+    [Fact]
+    public void ABotChasesStopsToShootAndDiesIntoItsRagdoll()
+    {
+        City();
+        var bot = Spawn("CopBot", 0, 25);
+        var player = Get<Player>("FPSController");
+        Run("step 1");
+        Assert.True(bot.transform.position.z < 22);
+        Assert.Equal(1, Game.botNum);
+        Run("step 4");
+        Assert.Equal(1, bot.GetComponent<BotController>().state);
+        Assert.True(player.health < 2000);
+
+        bot.GetComponent<Player>().health = 25;
+        Run("step 0.02");
+        Assert.Equal(0.25f, bot.transform.FindChild("HPBar").FindChild("red").localScale.x);
+        bot.GetComponent<Player>().health = 0;
+        Run("step 0.1");
+        Assert.True(bot == null);
+        Assert.Single(Clones("BotRagDoll"));
+        Assert.Equal((1, 0), (Get<PlayerController>("FPSController").mission_Kills, Game.botNum));
+    }
+
+    [Fact]
+    public void ABotShootsTheCarNotThePlayerWhoDrivesIt()
+    {
+        City();
+        Run("put FPSController -20 0.5 10", "step 0.1", "press Control Control.button_ugon");
+        var car = Get<Damage_car>("Car_player");
+        Spawn("CopBot", -20, 16);
+        Run("step 5");
+        Assert.True(car.health < 3000);
+        Assert.Equal(2000, Get<Player>("FPSController").health);
+    }
+
+    [Fact]
+    public void BotAdderSpawnsOnItsTimerWithinTheCap()
+    {
+        City();
+        Run("step 19.9");
+        Assert.Empty(Clones("CopBot"));
+        Run("step 0.2");
+        var bot = Assert.Single(Clones("CopBot"));
+        Game.botNum = Game.botMax;
+        Run("step 20");
+        Assert.Single(Clones("CopBot"));
+    }
+
+    [Fact]
+    public void APoliceCarChasesCrawlsThenStopsAndDropsOneCop()
+    {
+        City();
+        Control.status = 1;
+        var car = Spawn("CopCar", 0, 60).GetComponent<Car>();
+        Run("step 0.1");
+        Assert.Equal(20f, car.agent.speed);
+        Assert.True(car.migalka_sound.isPlaying);
+        Assert.Equal(1, Control.botnum);
+        car.transform.position = new Vector3(0, 0.5f, 12);
+        Run("step 0.02");
+        Assert.Equal(1f, car.agent.speed);
+        car.transform.position = new Vector3(0, 0.5f, 8);
+        Run("step 0.5");
+        Assert.Single(Clones("CopBot"));
+        Assert.Equal(Vector3.zero, car.agent.velocity);
+        Assert.True(car.migalka_red.activeSelf != car.migalka_blue.activeSelf);
+    }
+
+    [Fact]
+    public void APoliceCarKeepsChasingAPlayerWhoDrivesOffFast()
+    {
+        City();
+        Run("put FPSController -17 0.5 10", "step 0.1", "press Control Control.button_ugon");
+        var playerCar = Obj("Car_player").transform;
+        var car = Spawn("CopCar", -17, 16).GetComponent<Car>();
+        for (int i = 0; i < 10; i++)
+        {
+            playerCar.position += new Vector3(0.1f, 0, 0);
+            car.transform.position = playerCar.position + new Vector3(0, 0, 6);
+            Run("step 0.02");
+        }
+        Assert.Empty(Clones("CopBot"));
+    }
+
+    [Fact]
+    public void AiCarsFollowTheirPointsAndCopsAmongThemChase()
+    {
+        City();
+        var a = new GameObject("point_car");
+        var b = new GameObject("point_car");
+        a.transform.position = new Vector3(40, 0.5f, 0);
+        b.transform.position = new Vector3(40, 0.5f, 40);
+        foreach (var p in new[] { a, b }) { p.AddComponent<BoxCollider>().isTrigger = true; p.AddComponent<Point_car>(); }
+        a.GetComponent<Point_car>().next = new[] { b };
+        GameObject Car(bool cop)
+        {
+            var g = new GameObject("AiCar");
+            g.AddComponent<BoxCollider>();
+            var ai = g.AddComponent<Ai_Car>();
+            ai.res_Car = Get<Res_Car>("res_car");
+            ai.car = new GameObject("body");
+            ai.car.transform.parent = g.transform;
+            ai.migalka_sound = g.AddComponent<AudioSource>();
+            ai.cop = cop;
+            ai.target = a.transform.position;
+            g.transform.position = new Vector3(40, 0.5f, -20);
+            return g;
+        }
+        var civil = Car(false);
+        Run("step 2");
+        Assert.Equal(new Vector3(40, 0.5f, 40), civil.GetComponent<Ai_Car>().target);
+
+        var cop = Car(true);
+        cop.transform.position = new Vector3(10, 0.5f, -10);
+        Control.status = 1;
+        Run("step 0.1");
+        var target = cop.GetComponent<Ai_Car>().target;
+        Assert.Equal((0f, 0f), (target.x, target.z));
+        Assert.True(cop.GetComponent<Ai_Car>().migalka_sound.isPlaying);
+    }
+
+    [Fact]
+    public void PatrolCarsAppearOnWaypointsAwayFromThePlayer()
+    {
+        City();
+        Add<GenerateCops>(new GameObject("MoreCops"), g => { g.cars = new[] { Obj("CopCar") }; g.k = 2; });
+        Run("step 0.02");
+        var before = Clones("CopCar");
+        Run("step 30");
+        var added = Clones("CopCar").Except(before).ToArray();
+        Assert.NotEmpty(added);
+        foreach (var car in added)
+            Assert.Contains(new[] { "WP1", "WP2" }, w => (Obj(w).transform.position + Vector3.up - car.transform.position).magnitude < 1);
+    }
+
+    static void Add<T>(GameObject g, System.Action<T> set) where T : Component, new() => set(g.AddComponent<T>());
+}
