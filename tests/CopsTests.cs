@@ -13,6 +13,8 @@ public class CopsTests : GameTest
     public void AggressionRaisesTheWantedLevelToFiveAndWithNoPursuersItFalls()
     {
         City();
+        Get<Res_Man>("res_man").enabled = false;
+        foreach (var walker in Object.FindObjectsOfType<Ai_Man>()) Object.Destroy(walker.gameObject);
         Control.mission = true;
         (Control.status, Control.aggression) = (2, 7);
         Run("step 0.1");
