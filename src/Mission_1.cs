@@ -84,8 +84,8 @@ public void StartTutor()
         tutor.gameObject.SetActive(true);
         arrow.target = NPC_Sergei;
         Control.GameController.cc.HideJOY();
-        Npc_Sergei_one = false;
-        Shop_exit = false;
+        // Leaving the shop lets Sergei give the traitor task on the next touch.
+        Shop_exit = true;
     }
     public void Treitor_tutor()
     {
