@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WaveTests : GameTest
+{
+    static GameController Game => Get<GameController>("GameController");
+    static PlayerController Pc => Get<PlayerController>("FPSController");
+    static BotController[] Bots => Object.FindObjectsOfType<BotController>().Where(b => b.name != "Man(Clone)").ToArray();
+
+    static void KillAll()
+    {
+        foreach (var b in Bots) Object.Destroy(b.gameObject);
+        Game.botNum = 0;
+    }
+
+    [Fact]
+    public void WavesSpawnAroundThePlayerThenTheNextComesAndTheBossOnTheLast()
+    {
+        City();
+        Get<Res_Man>("res_man").enabled = false;
+        Game.MakeBotArroundPlayer = true;
+        Game.botAddDelay = 0.5f;
+        Game.botMax = 10;
+        Run("step 0.02");
+        Assert.Equal(30f, (Bots.Single().transform.position - Obj("FPSController").transform.position).magnitude, 0.5f);
+        Run("step 4");
+        Assert.Equal(5, Bots.Length);
+
+        KillAll();
+        Pc.mission_Kills = 5;
+        Run("step 0.6");
+        Assert.True(Game.endwave && Game.Nextwave.activeSelf);
+        Assert.Equal("Wave 2: 7", Game.nextwavetext.text);
+        Assert.Empty(Bots);
+        Run("step 5");
+        Assert.Equal((2, 7, false), (Game.waveNumber, Game.botInWave, Game.endwave));
+        Assert.False(Game.Nextwave.activeSelf);
+        Run("step 4");
+        Assert.Equal(7, Bots.Length);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "Boss(Clone)" && (t.position - Obj("BossSpawner").transform.position).magnitude < 8);
+
+        KillAll();
+        Pc.mission_Kills = 7;
+        Run("step 6");
+        Assert.Equal(3, Game.waveNumber);
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Boss(Clone)" && (t.position - Obj("BossSpawner").transform.position).magnitude < 15);
+        Assert.False(Get<botIsBosHitler>("BossSpawner").makeNewBots);
+    }
+}
