@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
         Time.timeScale = 1;
         AudioListener.volume = 1;
         foreach (var axis in new[] { "Vertical", "Horizontal", "LookAround" }) CrossPlatformInputManager.SetAxis(axis, 0);
+        Host.SetScreen(1280, 720);
         Host.Mouse(0, 0, false);
         Host.Touch();
         UI.button = null;

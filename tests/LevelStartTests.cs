@@ -59,7 +59,6 @@ public class LevelStartTests : GameTest
     [Fact]
     public void TheGuiAndMinimapAreSizedForTheScreen()
     {
-        Host.SetScreen(1280, 720);
         City();
         Assert.Equal(133.33f, Obj("by_shoot_btn").transform.position.x, 1);
         Run("key u", "step 0.02");
@@ -74,7 +73,6 @@ public class LevelStartTests : GameTest
         City();
         Assert.Equal(0.18f, Get<Camera>("MiniMapCamera").rect.width);
         Assert.Equal(100f, Obj("by_shoot_btn").transform.position.x, 1);
-        Host.SetScreen(1280, 720);
     }
 
     [Fact]

@@ -57,6 +57,7 @@ public class ScreensTests : GameTest
     [Fact]
     public void IntroMusicIsMadeOnceAndTheGamesMusicRemoved()
     {
+        UnityEngine.Object.Destroy(GameObject.Find("Music_intro"));
         Run("load menu");
         var gameMusic = new GameObject("Music_play");
         Run("press Screen2 GameObject.SetActive true", "step 0.1");

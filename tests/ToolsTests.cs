@@ -139,7 +139,6 @@ public class ToolsTests : GameTest
         Assert.Equal(2.5f, t.GetComponent<Camera>().orthographicSize, 0.01f);
         Run("touch 500 300 500 700");
         Assert.Equal(270f, t.eulerAngles.z, 0.5f);
-        Host.SetScreen(1280, 720);
     }
 
     [Fact]
