@@ -97,7 +97,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 relativeVelocity;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics

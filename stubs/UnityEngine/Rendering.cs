@@ -179,7 +179,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => parameters[name] = true;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
     }
 
     public class AudioClip : Object { }
