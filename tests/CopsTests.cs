@@ -6,8 +6,7 @@ public class CopsTests : GameTest
 {
     static Control Control => Get<Control>("Control");
     static GameController Game => Get<GameController>("GameController");
-    static GameObject[] Clones(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name + "(Clone)").ToArray();
-    static GameObject Spawn(string prefab, float x, float z) => (GameObject)Object.Instantiate(Obj(prefab), new Vector3(x, 0.5f, z), Quaternion.identity);
+    static GameObject[] Clones(string name) => All(name + "(Clone)");
 
     [Fact]
     public void AggressionRaisesTheWantedLevelToFiveAndWithNoPursuersItFalls()

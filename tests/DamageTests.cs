@@ -6,8 +6,7 @@ using Xunit;
 public class DamageTests : GameTest
 {
     static Player Player => Get<Player>("FPSController");
-    static GameObject Spawn(string prefab, Vector3 at) => (GameObject)Object.Instantiate(Obj(prefab), at, Quaternion.identity);
-    static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
+    static int Count(string name) => All(name).Length;
 
     void Drive()
     {
@@ -35,7 +34,7 @@ public class DamageTests : GameTest
         var car = Get<Damage_car>("Car_player");
         var pc = Get<PlayerController>("FPSController");
         pc.score = 3;
-        var bot = Spawn("CopBot", car.transform.position);
+        var bot = Spawn("CopBot", car.transform.position.x, car.transform.position.z);
         bot.GetComponent<BotController>().isActive = false;
         Run("step 0.05");
         Assert.Equal((0, 2990), (pc.score, car.health));
@@ -75,7 +74,7 @@ public class DamageTests : GameTest
     {
         City();
         var barrel = Obj("Barrel");
-        var bot = Spawn("CopBot", new Vector3(8, 0.5f, 16));
+        var bot = Spawn("CopBot", 8, 16);
         bot.GetComponent<BotController>().isActive = false;
         Run("put FPSController 4 0.5 8", "step 0.05");
         barrel.GetComponent<Player>().health = 60;
@@ -118,8 +117,8 @@ public class DamageTests : GameTest
     public void BloodGoesAfter101StepsAndDeathSoundsPlayAfterASecond()
     {
         City();
-        var blood = Spawn("Blood_man", Vector3.zero);
-        var sound = Spawn("sndDeath", Vector3.zero).GetComponent<AudioSource>();
+        var blood = Spawn("Blood_man", 0, 0);
+        var sound = Spawn("sndDeath", 0, 0).GetComponent<AudioSource>();
         Run("step 0.9");
         Assert.False(sound.isPlaying);
         Run("step 1.08");

@@ -42,6 +42,14 @@ public abstract class GameTest : IDisposable
     protected static GameObject Obj(string name) => Scenes.Named[name];
     protected static T Get<T>(string name) => Obj(name).GetComponent<T>();
 
+    // A clone of a prefab the scene made, set on the ground.
+    protected static GameObject Spawn(string prefab, float x, float z) =>
+        (GameObject)UnityEngine.Object.Instantiate(Obj(prefab), new Vector3(x, 0.5f, z), Quaternion.identity);
+
+    // Every live object of that name.
+    protected static GameObject[] All(string name) =>
+        UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToArray();
+
     protected void City(string scene = "game1") => Run("load " + scene);
 
     protected void NoErrors() => Assert.DoesNotContain("Exception", Log.ToString());

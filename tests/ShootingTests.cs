@@ -6,10 +6,11 @@ public class ShootingTests : GameTest
 {
     static WeaponController Guns => Get<WeaponController>("FPSController");
 
-    static GameObject Spawn(string prefab, float x, float z, bool still = true)
+    // A bot that stands still (its AI off) or a car.
+    static GameObject Still(string prefab, float x, float z)
     {
-        var g = (GameObject)Object.Instantiate(Obj(prefab), new Vector3(x, 0.5f, z), Quaternion.identity);
-        if (still && g.GetComponent<BotController>()) g.GetComponent<BotController>().isActive = false;
+        var g = Spawn(prefab, x, z);
+        if (g.GetComponent<BotController>()) g.GetComponent<BotController>().isActive = false;
         return g;
     }
 
@@ -23,7 +24,7 @@ public class ShootingTests : GameTest
     public void FiringHitsABotInLineWithBloodAndRaisesAggression()
     {
         Range();
-        var bot = Spawn("CopBot", 0, 12).GetComponent<Player>();
+        var bot = Still("CopBot", 0, 12).GetComponent<Player>();
         Run("step 0.1");
         Fire("0.1");
         Assert.InRange(bot.health, 100 - 25 * 1, 100 - 20);
@@ -44,7 +45,7 @@ public class ShootingTests : GameTest
         Assert.True(barrel.GetComponent<Player>().health < 100);
 
         barrel.transform.position = new Vector3(50, 0.5f, 50);
-        var car = Spawn("TrafficCar", 0, 10).GetComponent<Car>();
+        var car = Still("TrafficCar", 0, 10).GetComponent<Car>();
         Run("step 0.1");
         Assert.Equal(8f, car.agent.speed);
         Time.timeScale = 0;
@@ -106,8 +107,8 @@ public class ShootingTests : GameTest
     public void AGrenadeExplodesOnImpactAndHurtsBotsInItsRadius()
     {
         Range();
-        var near = Spawn("CopBot", 0, 9).GetComponent<Player>();
-        var far = Spawn("CopBot", 30, 9).GetComponent<Player>();
+        var near = Still("CopBot", 0, 9).GetComponent<Player>();
+        var far = Still("CopBot", 30, 9).GetComponent<Player>();
         Run("press FPSController WeaponController.ChangeWeaponTo 5");
         Guns.weapons[5].bulletsInMag = 1;
         Fire("0.05");
@@ -125,7 +126,7 @@ public class ShootingTests : GameTest
     public void BotsInTheAimZoneBecomeTargetsUnderTheCrosshairUntilTheyLeaveOrDie()
     {
         Range();
-        var bot = Spawn("CopBot", 2, 15);
+        var bot = Still("CopBot", 2, 15);
         Run("step 0.1");
         var aimC = Get<aim>("aim");
         Assert.Contains(bot, aimC.enemy);

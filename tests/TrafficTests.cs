@@ -4,14 +4,12 @@ using Xunit;
 
 public class TrafficTests : GameTest
 {
-    static GameObject Spawn(string prefab, Vector3 at) => (GameObject)Object.Instantiate(Obj(prefab), at, Quaternion.identity);
-    static GameObject[] Clones(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToArray();
 
     [Fact]
     public void ACarDrivesToTheNextWaypointSlowsInABrakeZoneAndExplodesAtNoHealth()
     {
         City();
-        var car = Spawn("TrafficCar", new Vector3(20, 1, 20)).GetComponent<Car>();
+        var car = Spawn("TrafficCar", 20, 20).GetComponent<Car>();
         Run("step 1");
         Assert.Equal("WP1", car.current_wp.name);
         Assert.Equal(8f, car.agent.speed);
@@ -24,7 +22,7 @@ public class TrafficTests : GameTest
         car.GetComponent<Player>().health = 0;
         Run("step 0.1");
         Assert.True(car == null);
-        Assert.NotEmpty(Clones("Explosion(Clone)"));
+        Assert.NotEmpty(All("Explosion(Clone)"));
         Assert.Equal(1, Get<PlayerController>("FPSController").mission_Kills);
     }
 
@@ -34,7 +32,7 @@ public class TrafficTests : GameTest
         City();
         Run("step 0.1");
         var res = Get<Res_Car>("res_car");
-        var near = Assert.Single(Clones("Car_player1"));
+        var near = Assert.Single(All("Car_player1"));
         Assert.Equal(60f, (near.transform.position - res.transform.position).magnitude, 1f);
         Assert.Same(res, near.GetComponent<Car>().res_Car);
         Assert.Equal(1, res.botNum);
@@ -46,7 +44,7 @@ public class TrafficTests : GameTest
         spawner.cars = new[] { Obj("TrafficCar") };
         spawner.k = 2;
         Run("step 0.02");
-        var cars = Clones("TrafficCar(Clone)");
+        var cars = All("TrafficCar(Clone)");
         Assert.NotEmpty(cars);
         Assert.Equal(cars.Length, spawner.countbot);
         Object.Destroy(cars[0]);
@@ -59,7 +57,7 @@ public class TrafficTests : GameTest
     {
         City();
         Run("step 0.1");
-        var walkers = Clones("Man(Clone)").Concat(Clones("Woman(Clone)")).ToArray();
+        var walkers = All("Man(Clone)").Concat(All("Woman(Clone)")).ToArray();
         var walker = Assert.Single(walkers);
         var res = Get<Res_Man>("res_man");
         Assert.Equal(1, res.botNum);
@@ -69,13 +67,13 @@ public class TrafficTests : GameTest
         Get<Control>("Control").status = 2;
         Get<Control>("Control").mission = true;
         Run("step 5.1");
-        var man = Clones("Man(Clone)").Concat(Clones("Woman(Clone)")).First(g => g.GetComponent<Ai_Man>().enabled || g.GetComponent<BotController>());
+        var man = All("Man(Clone)").Concat(All("Woman(Clone)")).First(g => g.GetComponent<Ai_Man>().enabled || g.GetComponent<BotController>());
         if (man.GetComponent<BotController>())
             Assert.True(man.GetComponent<BotController>().enabled && !man.GetComponent<Ai_Man>().enabled);
         else
             Assert.Equal(5f, man.GetComponent<NavMeshAgent>().speed);
 
-        var woman = Spawn("Woman", new Vector3(0, 0.5f, 200));
+        var woman = Spawn("Woman", 0, 200);
         woman.GetComponent<Ai_Man>().res_Man = res;
         Run("step 0.1");
         Assert.True(woman == null);
@@ -85,14 +83,14 @@ public class TrafficTests : GameTest
     public void APedestrianBleedsOnEachHitAndDiesWithAReward()
     {
         City();
-        var woman = Spawn("Woman", new Vector3(0, 0.5f, 30));
+        var woman = Spawn("Woman", 0, 30);
         woman.GetComponent<Ai_Man>().res_Man = Get<Res_Man>("res_man");
         Run("step 0.1");
         woman.GetComponent<Player>().health -= 10;
         Run("step 0.02");
         woman.GetComponent<Player>().health -= 10;
         Run("step 0.02");
-        Assert.Equal(2, Clones("Blood_woman(Clone)").Length);
+        Assert.Equal(2, All("Blood_woman(Clone)").Length);
         woman.GetComponent<Player>().health = 0;
         Run("step 0.02");
         Assert.True(woman == null);
@@ -105,7 +103,7 @@ public class TrafficTests : GameTest
         City();
         Run("put FPSController -20 0.5 10", "step 0.1", "press Control Control.button_ugon");
         Get<Control>("Control").mission = true;
-        var woman = Spawn("Woman", new Vector3(-30, 0.5f, 10));
+        var woman = Spawn("Woman", -30, 10);
         woman.GetComponent<Ai_Man>().res_Man = Get<Res_Man>("res_man");
         Run("step 0.1", "put Car_player -30 0.75 10", "step 0.1");
         Assert.True(woman == null);

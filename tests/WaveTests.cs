@@ -38,13 +38,13 @@ public class WaveTests : GameTest
         Assert.False(Game.Nextwave.activeSelf);
         Run("step 4");
         Assert.Equal(7, Bots.Length);
-        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "Boss(Clone)" && (t.position - Obj("BossSpawner").transform.position).magnitude < 8);
+        Assert.DoesNotContain(All("Boss(Clone)"), t => (t.transform.position - Obj("BossSpawner").transform.position).magnitude < 8);
 
         KillAll();
         Pc.mission_Kills = 7;
         Run("step 6");
         Assert.Equal(3, Game.waveNumber);
-        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Boss(Clone)" && (t.position - Obj("BossSpawner").transform.position).magnitude < 15);
+        Assert.Single(All("Boss(Clone)"), t => (t.transform.position - Obj("BossSpawner").transform.position).magnitude < 15);
         Assert.False(Get<botIsBosHitler>("BossSpawner").makeNewBots);
     }
 }
