@@ -12,8 +12,7 @@ public class CopsTests : GameTest
     public void AggressionRaisesTheWantedLevelToFiveAndWithNoPursuersItFalls()
     {
         City();
-        Get<Res_Man>("res_man").enabled = false;
-        foreach (var walker in Object.FindObjectsOfType<Ai_Man>()) Object.Destroy(walker.gameObject);
+        Quiet();
         Control.mission = true;
         (Control.status, Control.aggression) = (2, 7);
         Run("step 0.1");
@@ -31,6 +30,7 @@ public class CopsTests : GameTest
     public void OnFootCopsSpawnAroundThePlayerAtTheLevelsDelayUpToItsCap()
     {
         City();
+        Quiet();
         Control.mission = true;
         Control.status = 2;
         Run("step 9.5");
@@ -38,7 +38,8 @@ public class CopsTests : GameTest
         Run("step 0.6");
         var cop = Assert.Single(Clones("CopBot"));
         Assert.Equal((10f, 5), (Game.botAddDelay, Game.botMax));
-        Assert.InRange((cop.transform.position - Obj("FPSController").transform.position).magnitude, 10, 60);
+        // On a circle of radius 30 whose centre is shifted by radius/2 on x and z.
+        Assert.InRange((cop.transform.position - Obj("FPSController").transform.position - new Vector3(15, 0, 15)).magnitude, 28, 32);
         Game.botNum = 5;
         Run("press GameController GameController.MakeBot");
         Assert.Single(Clones("CopBot"));
@@ -48,13 +49,14 @@ public class CopsTests : GameTest
     public void ABotChasesStopsToShootAndDiesIntoItsRagdoll()
     {
         City();
+        Quiet();
         var bot = Spawn("CopBot", 0, 25);
         var player = Get<Player>("FPSController");
         Run("step 1");
         Assert.True(bot.transform.position.z < 22);
         Assert.Equal(1, Game.botNum);
         Run("step 4");
-        Assert.Equal(1, bot.GetComponent<BotController>().state);
+        Assert.InRange((bot.transform.position - player.transform.position).magnitude, 0, 12);
         Assert.True(player.health < 2000);
 
         bot.GetComponent<Player>().health = 25;
@@ -71,6 +73,7 @@ public class CopsTests : GameTest
     public void ABotShootsTheCarNotThePlayerWhoDrivesIt()
     {
         City();
+        Quiet();
         Run("put FPSController -20 0.5 10", "step 0.1", "press Control Control.button_ugon");
         var car = Get<Damage_car>("Car_player");
         Spawn("CopBot", -20, 16);
@@ -83,6 +86,7 @@ public class CopsTests : GameTest
     public void BotAdderSpawnsOnItsTimerWithinTheCap()
     {
         City();
+        Quiet();
         Run("step 19.9");
         Assert.Empty(Clones("CopBot"));
         Run("step 0.2");
@@ -96,6 +100,7 @@ public class CopsTests : GameTest
     public void APoliceCarChasesCrawlsThenStopsAndDropsOneCop()
     {
         City();
+        Quiet();
         Control.status = 1;
         var car = Spawn("CopCar", 0, 60).GetComponent<Car>();
         Run("step 0.1");
@@ -116,6 +121,7 @@ public class CopsTests : GameTest
     public void APoliceCarKeepsChasingAPlayerWhoDrivesOffFast()
     {
         City();
+        Quiet();
         Run("put FPSController -17 0.5 10", "step 0.1", "press Control Control.button_ugon");
         var playerCar = Obj("Car_player").transform;
         var car = Spawn("CopCar", -17, 16).GetComponent<Car>();
@@ -132,6 +138,7 @@ public class CopsTests : GameTest
     public void AiCarsFollowTheirPointsAndCopsAmongThemChase()
     {
         City();
+        Quiet();
         var a = new GameObject("point_car");
         var b = new GameObject("point_car");
         a.transform.position = new Vector3(40, 0.5f, 0);
@@ -169,14 +176,16 @@ public class CopsTests : GameTest
     public void PatrolCarsAppearOnWaypointsAwayFromThePlayer()
     {
         City();
+        FarWaypoints();
         Add<GenerateCops>(new GameObject("MoreCops"), g => { g.cars = new[] { Obj("CopCar") }; g.k = 2; });
         Run("step 0.02");
         var before = Clones("CopCar");
         Run("step 30");
         var added = Clones("CopCar").Except(before).ToArray();
         Assert.NotEmpty(added);
+        var player = Obj("FPSController").transform.position;
         foreach (var car in added)
-            Assert.Contains(new[] { "WP1", "WP2" }, w => (Obj(w).transform.position + Vector3.up - car.transform.position).magnitude < 1);
+            Assert.Contains(GameObject.FindGameObjectsWithTag("WP"), w => (w.transform.position + Vector3.up - car.transform.position).magnitude < 1 && (w.transform.position - player).magnitude > 50);
     }
 
     static void Add<T>(GameObject g, System.Action<T> set) where T : Component, new() => set(g.AddComponent<T>());

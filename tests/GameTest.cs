@@ -52,5 +52,26 @@ public abstract class GameTest : IDisposable
 
     protected void City(string scene = "game1") => Run("load " + scene);
 
+    // Stops the pedestrians, traffic and patrols, which wander into aim zones and chase at random;
+    // the parked car stays.
+    protected static void Quiet()
+    {
+        foreach (var spawner in new MonoBehaviour[] { Get<Res_Man>("res_man"), Get<Res_Car>("res_car"), Get<GenerateCops>("GenerateCops"), Get<spawnbotonwp>("spawnbotonwp") })
+            spawner.enabled = false;
+        foreach (var walker in UnityEngine.Object.FindObjectsOfType<Ai_Man>()) UnityEngine.Object.Destroy(walker.gameObject);
+        foreach (var car in UnityEngine.Object.FindObjectsOfType<Car>().Where(c => c.name != "ParkedCar")) UnityEngine.Object.Destroy(car.gameObject);
+    }
+
+    // Ten more linked waypoints far from the player, so that a 1-in-k spawner surely places something.
+    protected static void FarWaypoints()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            var far = new GameObject("FarWP") { tag = "WP" };
+            far.transform.position = new Vector3(100 + 10 * i, 0, 100);
+            far.AddComponent<WP>().next_wps.Add(far);
+        }
+    }
+
     protected void NoErrors() => Assert.DoesNotContain("Exception", Log.ToString());
 }

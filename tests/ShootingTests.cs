@@ -14,8 +14,12 @@ public class ShootingTests : GameTest
         return g;
     }
 
-    // The city with the parked car moved out of the aim zone.
-    void Range() => Run("load game1", "put ParkedCar 300 0.75 300");
+    // The city with the parked car moved out of the aim zone and no pedestrians.
+    void Range()
+    {
+        Run("load game1", "put ParkedCar 300 0.75 300");
+        Quiet();
+    }
 
     static void Fire(string seconds) =>
         GameTest.Run("press FPSController WeaponController.SetFire true", "step " + seconds, "press FPSController WeaponController.SetFire false");

@@ -40,11 +40,12 @@ public class TrafficTests : GameTest
         Run("step 0.02");
         Assert.Equal(0, res.botNum);
 
+        FarWaypoints();
         var spawner = new GameObject("spawner").AddComponent<spawnbotonwp>();
         spawner.cars = new[] { Obj("TrafficCar") };
         spawner.k = 2;
         Run("step 0.02");
-        var cars = All("TrafficCar(Clone)");
+        var cars = All("TrafficCar(Clone)").Where(c => c.GetComponent<Car>().spawnbot == spawner).ToArray();
         Assert.NotEmpty(cars);
         Assert.Equal(cars.Length, spawner.countbot);
         Object.Destroy(cars[0]);

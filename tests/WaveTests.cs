@@ -18,7 +18,7 @@ public class WaveTests : GameTest
     public void WavesSpawnAroundThePlayerThenTheNextComesAndTheBossOnTheLast()
     {
         City();
-        Get<Res_Man>("res_man").enabled = false;
+        Quiet();
         Game.MakeBotArroundPlayer = true;
         Game.botAddDelay = 0.5f;
         Game.botMax = 10;
