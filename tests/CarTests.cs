@@ -4,7 +4,6 @@ using Xunit;
 
 public class CarTests : GameTest
 {
-    static Control Control => Get<Control>("Control");
 
     [Fact]
     public void ACarStoppedInThePlayersZoneIsStolenAndLeftBesideIt()

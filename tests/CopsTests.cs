@@ -4,8 +4,6 @@ using Xunit;
 
 public class CopsTests : GameTest
 {
-    static Control Control => Get<Control>("Control");
-    static GameController Game => Get<GameController>("GameController");
     static GameObject[] Clones(string name) => All(name + "(Clone)");
 
     [Fact]

@@ -41,6 +41,9 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Obj(string name) => Scenes.Named[name];
     protected static T Get<T>(string name) => Obj(name).GetComponent<T>();
+    protected static Control Control => Get<Control>("Control");
+    protected static GameController Game => Get<GameController>("GameController");
+    protected static PlayerController Pc => Get<PlayerController>("FPSController");
 
     // A clone of a prefab the scene made, set on the ground.
     protected static GameObject Spawn(string prefab, float x, float z) =>

@@ -3,7 +3,6 @@ using Xunit;
 
 public class LevelStartTests : GameTest
 {
-    static GameController Game => Get<GameController>("GameController");
 
     [Fact]
     public void TheSavedLocationIsPlacedWithItsSkyAndAPastLastOneClamps()

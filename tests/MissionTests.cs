@@ -5,8 +5,6 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    static PlayerController Pc => Get<PlayerController>("FPSController");
-    static Control Control => Get<Control>("Control");
     static Text Miss => Get<Text>("MissText");
     static bool Shown(string mission) => Obj(mission) != null && Obj(mission).activeSelf;
 

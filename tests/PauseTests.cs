@@ -3,7 +3,6 @@ using Xunit;
 
 public class PauseTests : GameTest
 {
-    static Control Control => Get<Control>("Control");
 
     [Fact]
     public void PauseWhileDrivingStopsTimeAndPlayGivesTheCarBack()

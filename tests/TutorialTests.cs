@@ -5,7 +5,6 @@ using Xunit;
 public class TutorialTests : GameTest
 {
     static Mission_1 Tutorial => Get<Mission_1>("Mission_1");
-    static PlayerController Pc => Get<PlayerController>("FPSController");
     static GameObject ArrowTarget => Get<arrow>("arrow").target;
 
     // Walks into Sergei and back out of his reach.

@@ -4,8 +4,6 @@ using Xunit;
 
 public class WaveTests : GameTest
 {
-    static GameController Game => Get<GameController>("GameController");
-    static PlayerController Pc => Get<PlayerController>("FPSController");
     static BotController[] Bots => Object.FindObjectsOfType<BotController>().Where(b => b.name != "Man(Clone)").ToArray();
 
     static void KillAll()
