@@ -96,9 +96,12 @@ public class GameController : MonoBehaviour
         }
         var a = PlayerPrefs.GetInt("Location", 0);
         currentLevel = PlayerPrefs.GetInt("LevelCurrent" + a, 1);
-        // This read overwrites the per-location value just loaded, so only "currmiss" decides the
-        // level; it defaults to 1 when the key is absent.
-        currentLevel = PlayerPrefs.GetInt("currmiss", 1);
+        // Level 10 is the menu's survival run: bots come in waves around the player.
+        if (currentLevel == 10)
+        {
+            MakeBotArroundPlayer = true;
+            _t = botAddDelay;
+        }
         Debug.LogWarning("Loaded Level: " + currentLevel);
         LoadMission();
     }

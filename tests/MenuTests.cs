@@ -51,11 +51,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SurvivalLoadsTheLocationAtOnceAsLevelTen()
+    public void SurvivalLoadsTheLocationAtOnceAsLevelTenAndItsExitOpensTheMainMenu()
     {
         Run("load menu", "press MenuManager MenuManager.SwitchSurvival true", "press MenuManager MenuManager.SelectLocation 2");
         Assert.Equal("game3", Application.loadedLevelName);
         Assert.Equal(10, PlayerPrefs.GetInt("LevelCurrent2"));
+
+        Run("press Control Control.button_exit", "step 1");
+        Assert.Equal("menu", Application.loadedLevelName);
+        Assert.True(Obj("MainMenu").activeSelf);
+        Assert.False(Obj("LevelMenu").activeSelf);
     }
 
     [Fact]

@@ -8,25 +8,27 @@ public class WaveTests : GameTest
 
     static void KillAll()
     {
-        foreach (var b in Bots) Object.Destroy(b.gameObject);
-        Game.botNum = 0;
+        foreach (var b in Bots) b.GetComponent<Player>().health = 0;
+        Run("step 0.02");
     }
 
     [Fact]
-    public void WavesSpawnAroundThePlayerThenTheNextComesAndTheBossOnTheLast()
+    public void SurvivalFromTheMenuRunsWavesAroundThePlayerThenTheNextAndTheBossOnTheLast()
     {
-        City();
+        Run("load menu", "press MenuManager MenuManager.SwitchSurvival true", "press MenuManager MenuManager.SelectLocation 0");
         Quiet();
-        Game.MakeBotArroundPlayer = true;
+        Assert.True(Game.MakeBotArroundPlayer);
         Game.botAddDelay = 0.5f;
         Game.botMax = 10;
-        Run("step 0.02");
+        Run("step 14.9");
+        Assert.Empty(Bots);
+        Run("step 0.1");
         Assert.Equal(30f, (Bots.Single().transform.position - Obj("FPSController").transform.position).magnitude, 0.5f);
         Run("step 4");
         Assert.Equal(5, Bots.Length);
 
         KillAll();
-        Pc.mission_Kills = 5;
+        Assert.Equal(5, Pc.mission_Kills);
         Run("step 0.6");
         Assert.True(Game.endwave && Game.Nextwave.activeSelf);
         Assert.Equal("Wave 2: 7", Game.nextwavetext.text);
@@ -39,7 +41,6 @@ public class WaveTests : GameTest
         Assert.DoesNotContain(All("Boss(Clone)"), t => (t.transform.position - Obj("BossSpawner").transform.position).magnitude < 8);
 
         KillAll();
-        Pc.mission_Kills = 7;
         Run("step 6");
         Assert.Equal(3, Game.waveNumber);
         Assert.Single(All("Boss(Clone)"), t => (t.transform.position - Obj("BossSpawner").transform.position).magnitude < 15);
