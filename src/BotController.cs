@@ -225,6 +225,8 @@ public class BotController : MonoBehaviour
 	}
 	public void Death()
 	{
+		// A pedestrian's controller is off until it takes over; until then Death_man ends it.
+		if (!enabled) return;
         // Range(0, 5) > 1 holds for 2, 3 and 4, so the death sound plays 3 times in 5.
         if (Random.Range(0, 5) > 1) { Instantiate(sndDeath, transform.position, Quaternion.Euler(Vector3.zero)); Debug.LogError("ddddddddiiiiiiiiiiiiiiiieeee"); }
         GameObject.Find("GameController").GetComponent<GameController>().botNum--;

@@ -58,6 +58,7 @@ public class MissionFight : MonoBehaviour {
 			gameObject.transform.parent.GetComponent<missioncontroller>().HideOther(gameObject);
 			pc.UpdMissionGUI();
 
+			arrow.SetActive(true);
 			arrow.transform.position=other.transform.position;
 			arrow.transform.parent =cc.player_detected.transform;
 			arrow.transform.localPosition = Vector3.zero;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Garage menu: GimmeMoney adds a rewarded video's money to the saved "money" the garage spends.
+/// Garage menu: GimmeMoney adds a rewarded video's money to the saved "money" the garage spends
+/// and shows the new sum on the garage.
 /// </summary>
 public class UAZMenuManager : MonoBehaviour
 {
@@ -16,5 +17,10 @@ public class UAZMenuManager : MonoBehaviour
     public void GimmeMoney()
     {
         PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money", 0) + rewardMoney);
+        var shop = FindObjectOfType<UAZShopController>();
+        if (shop != null)
+        {
+            shop.UpdateMarket();
+        }
     }
 }

@@ -30,7 +30,7 @@ public class UAZShopController : MonoBehaviour {
 		UpdateMarket ();
 	}
 
-	void UpdateMarket(){
+	public void UpdateMarket(){
 		moneyValue.text = PlayerPrefs.GetInt ("money", 0).ToString ();
 		moneyModeText.text = PlayerPrefs.GetInt ("money", 0).ToString ();
 

@@ -4,7 +4,8 @@ public class UAZSpeedometer : MonoBehaviour {
 	public Transform arrow;
 
 	private RCCCarControllerV2 rcc;
-	void Start(){
+	// Each time the driving panel is shown, the needle takes the car the player is in.
+	void OnEnable(){
 		rcc = Control.Instance.car_transform.gameObject.GetComponent<RCCCarControllerV2> ();
 	}
 	void Update(){

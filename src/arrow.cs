@@ -48,8 +48,9 @@ public class arrow : MonoBehaviour {
 					if(cc.by_auto_btn.activeSelf)
 					{
 						deliverend[a].SetActive(true);
-						target.transform.position = deliverend[a].transform.position;
+						target = deliverend[a];
 						pc.missionFlag_steal = true;
+						pc.UpdMissionGUI();
 					}
 				} else {
 				

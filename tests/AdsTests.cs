@@ -47,6 +47,7 @@ public class AdsTests : GameTest
         Assert.True(Obj("RewardLoading").activeSelf);
         Run("step 2");
         Assert.Equal(600, PlayerPrefs.GetInt("money"));
+        Assert.Equal("600", Get<UnityEngine.UI.Text>("moneyValue").text);
         Assert.False(Obj("RewardLoading").activeSelf);
         Assert.Null(GameObject.Find("GBNHZshowReward"));
     }

@@ -67,6 +67,12 @@ public class CarTests : GameTest
         Assert.Equal(0f, Obj("Wheel").transform.eulerAngles.z, 0.1f);
         Run("press LeftArrow RCCUIController.OnPointerUp");
         Assert.Equal(330f, Obj("Wheel").transform.eulerAngles.z, 0.1f);
+
+        // In the next car the needle follows that car.
+        Run("press Control Control.button_ugon", "put FPSController 0 0.5 0", "step 0.5", "press Cartheft Cartheft.SetCar");
+        Control.car_transform.position += new Vector3(0, 0, 0.2f);
+        Run("step 0.02");
+        Assert.Equal(81.5f, Obj("SpeedNeedle").transform.eulerAngles.z, 0.1f);
     }
 
     [Fact]

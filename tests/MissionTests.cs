@@ -48,8 +48,11 @@ public class MissionTests : GameTest
         car.position = new Vector3(-20, 0.75f, 14);
         Run("step 0.05");
         var drop = new[] { "DropPoint0", "DropPoint1" }.Select(Obj).Single(d => d.activeSelf);
-        Assert.Equal(drop.transform.position, Obj("Car_player").transform.position);
-        Assert.True(Pc.missionFlag_steal);
+        Assert.Same(drop, arrowC.target);
+        Assert.Equal(new Vector3(-20, 0.75f, 10), Obj("Car_player").transform.position);
+        Assert.Equal("Deliver the car", Get<Text>("MissionState").text);
+        Run("step 0.05");
+        Assert.Equal(0, Pc.money);
 
         car.position = drop.transform.position;
         Run("step 0.05");
@@ -57,6 +60,15 @@ public class MissionTests : GameTest
         Assert.False(Control.mission || Pc.missionFlag_deliver || drop.activeSelf || Obj("arrow").activeSelf);
         Assert.True(Shown("MissionFight") && Shown("MissionSurvive"));
         Assert.Contains("Show ADS", Log.ToString());
+
+        // A fight after it shows the arrow again and reaches its kill phase.
+        Run("press Control Control.button_ugon", "put FPSController -30 0.5 -30", "step 0.05");
+        Assert.True(Obj("arrow").activeSelf);
+        var point = new[] { "FightPoint0", "FightPoint1" }.Select(Obj).Single(f => f.activeSelf);
+        point.transform.position = Obj("FPSController").transform.position;
+        Run("step 0.05");
+        Assert.True(Pc.missionFlag_Kills);
+        NoErrors();
     }
 
     [Fact]

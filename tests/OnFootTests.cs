@@ -43,6 +43,8 @@ public class OnFootTests : GameTest
         Run("step 3");
         Assert.Equal(new Vector3(0, 0.5f, 0), Player.position);
         Assert.Equal(0f, Body.GetFloat("Speed_f"));
+        Run("put FPSController 300 0.5 -300", "step 60");
+        Assert.Equal(0.5f, Player.position.y);
     }
 
     [Fact]

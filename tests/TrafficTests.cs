@@ -99,6 +99,24 @@ public class TrafficTests : GameTest
     }
 
     [Fact]
+    public void AManKilledWhileThePlayerIsNotWantedDiesAsAPedestrianAlone()
+    {
+        City();
+        Quiet();
+        var man = Spawn("Man", 0, 30);
+        man.GetComponent<Ai_Man>().res_Man = Get<Res_Man>("res_man");
+        Run("step 0.1");
+        var bots = Game.botNum;
+        man.GetComponent<Player>().health = 0;
+        Run("step 0.02");
+        Assert.True(man == null);
+        Assert.NotEmpty(All("Blood_man(Clone)"));
+        Assert.Equal(bots, Game.botNum);
+        Assert.InRange(Pc.money, 10, 19);
+        NoErrors();
+    }
+
+    [Fact]
     public void ADrivenCarRunsAPedestrianOver()
     {
         City();

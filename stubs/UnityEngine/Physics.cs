@@ -63,10 +63,18 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        // Stops at the first solid box in the way, however long the move, and slides along it.
         public void Move(Vector3 motion)
         {
             if (!enabled) return;
-            transform.position += motion;
+            for (int i = 0; i < 3; i++)
+            {
+                var (t, axis) = Physics.Sweep(this, motion);
+                transform.position += motion * t;
+                if (axis < 0) break;
+                motion *= 1 - t;
+                motion[axis] = 0;
+            }
             Physics.PushOut(this);
         }
     }
@@ -132,6 +140,31 @@ namespace UnityEngine
 
         static bool Solid(Collider c, Collider mover) =>
             !c.isTrigger && c.transform.root != mover.transform.root && c.GetComponent<Rigidbody>() == null;
+
+        // The share of motion the mover's box goes before it meets a solid box, and the axis it
+        // meets it on (-1: none). Boxes it already sinks into are left to PushOut.
+        internal static (float, int) Sweep(Collider mover, Vector3 motion)
+        {
+            var a = mover.WorldBounds();
+            float best = 1;
+            int axis = -1;
+            foreach (var c in Live().Where(c => Solid(c, mover)))
+            {
+                var b = c.WorldBounds();
+                float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+                int side = -1;
+                for (int i = 0; i < 3 && enter <= exit; i++)
+                {
+                    float lo = b.min[i] - a.max[i], hi = b.max[i] - a.min[i];
+                    if (motion[i] == 0) { if (lo >= 0 || hi <= 0) exit = float.NegativeInfinity; continue; }
+                    float t0 = Math.Min(lo / motion[i], hi / motion[i]), t1 = Math.Max(lo / motion[i], hi / motion[i]);
+                    if (t0 > enter) { enter = t0; side = i; }
+                    exit = Math.Min(exit, t1);
+                }
+                if (side >= 0 && enter < exit && enter > -1e-3f && enter < best) { best = Math.Max(enter, 0); axis = side; }
+            }
+            return (best, axis);
+        }
 
         // Moves a body out of the solid boxes it sinks into, along the shortest way out.
         internal static void PushOut(Collider mover, Rigidbody body = null)
