@@ -18,6 +18,7 @@ public static class Scenes
     {
         Host.RegisterScene("menu", Menu);
         foreach (var name in new[] { "Level1", "game1", "game2", "game3" }) Host.RegisterScene(name, City);
+        Host.RegisterScene("tools", Tools);
     }
 
     // ---- helpers ----
@@ -88,6 +89,7 @@ public static class Scenes
         }).ToArray();
         var loc = Enumerable.Range(0, 3).Select(i => { var b = Ui("Location" + i, locations); Add<Image>(b); return b; }).ToArray();
         var loading = Label("textLoading", canvas, "Loading...", active: false).gameObject;
+        Add<ShowHide>(Obj("ShowHide"), s => { s.menu = new[] { locations, levels }; s.btn1 = Ui("BackButton", canvas, false); s.btn2 = Ui("HomeButton", canvas, false); });
         Add<MenuManager>(Obj("MenuManager"), m =>
         {
             m.MainMenu = main.GetComponent<RectTransform>();
@@ -322,6 +324,7 @@ public static class Scenes
             c.end_menu = end;
             c.pause_menu = Ui("pause_menu", gui, false);
             c.setting = Ui("setting", gui, false);
+            Add<ShowHideBtn>(Obj("ShowHideBtn"), s => { s.g1 = c.pause_menu; s.g2 = c.setting; s.b1 = Ui("PauseButton", gui); s.b2 = Ui("ViewButton", gui); s.invert = true; });
             c.screenFader = Add<ScreenFader>(screenFader.gameObject);
             c.joystick = joy1;
             c.by_auto_btn = byAuto;
@@ -418,6 +421,7 @@ public static class Scenes
         Arm(man, "Man", false, false);
         Prefab("Man", man);
         var woman = Prefab("Woman", Walker("Woman", true));
+        Add<RunForPeoples>(Named["WomanBody"]);
         foreach (var (x, z) in new[] { (10, 10), (-10, 10), (10, -10), (-10, -10) })
         {
             var p = Obj("ManPoint", null, x, 0, z, tag: "ManPoint");
@@ -471,6 +475,29 @@ public static class Scenes
         spawner.cars = new[] { trafficCar };
         Add<GenerateCops>(Obj("GenerateCops"), g => { g.cars = new[] { copCar }; g.k = 10; });
         var parked = Traffic(Obj("ParkedCar", null, 4, 0.75f, 0), false);
+
+        // Transform-driven cars on a loop of route points, a cop among them; a traffic node at the
+        // crossing that finds the node ahead and follows the light.
+        var route = new[] { (40, -15), (60, -15), (60, 15), (40, 15) }.Select(p => Zone("point_car", null, p.Item1, p.Item2, 4)).ToArray();
+        for (int i = 0; i < route.Length; i++) Add<Point_car>(route[i]).next = new[] { route[(i + 1) % route.Length] };
+        foreach (var (name, at, isCop) in new[] { ("AiCar", 0, false), ("AiCopCar", 2, true) })
+        {
+            var g = Obj(name, null, route[at].transform.position.x, 0.5f, route[at].transform.position.z);
+            Box(g, 2, 1.5f, 4);
+            Add<Ai_Car>(g, a =>
+            {
+                a.res_Car = resCarC;
+                a.car = Obj(name + "Body", g);
+                a.target = a.target2 = route[at + 1].transform.position;
+                a.cop = isCop;
+                a.migalka_sound = Sound(g, "siren");
+                if (isCop) { a.migalka_red = Add<Light>(Obj(name + "Red", g)).gameObject; a.migalka_blue = Add<Light>(Obj(name + "Blue", g)).gameObject; }
+            });
+        }
+        var light = Add<TrafficLight>(Obj("TrafficLight", null, 28, 0, 44));
+        Box(Obj("NodeAhead", null, 26, 0.5f, 52, tag: "Node"));
+        Add<MeshRenderer>(Obj("Node", null, 26, 0.5f, 44, tag: "Node"));
+        Add<Waypoint>(Named["Node"], w => { w.possibleNodes = new GameObject[4]; w.trafficNode = true; w.trafficLight = light.gameObject; });
         DrivableCar(Obj("Car_player", null, -20, 0.75f, 10));
 
         // Pickups, barrels, a turret, water, spawners.
@@ -562,5 +589,31 @@ public static class Scenes
             g.tutorl = Enumerable.Range(0, 6).Select(i => Ui("tutor" + i, tutor, false)).ToArray();
             g.tutortarget = Enumerable.Range(0, 6).Select(i => Obj("tutortarget" + i, null, 5 * i, 0, 10)).ToArray();
         });
+    }
+
+    // ---- tools: a track of linked points, image effects, a touch camera, a billboard ----
+    static void Tools()
+    {
+        Named.Clear();
+        var p = Enumerable.Range(0, 4).Select(i => Add<UAZWP>(Obj("TrackPoint" + i, null, i == 1 || i == 2 ? 10 : 0, 0, i < 2 ? 0 : 10))).ToArray();
+        for (int i = 0; i < 4; i++) p[i].near = new[] { p[(i + 1) % 4], p[(i + 3) % 4], p[(i + 2) % 4] };
+        Add<UAZTrack>(Obj("Track"));
+
+        var gray = Obj("GrayscaleCamera");
+        Add<Camera>(gray);
+        Add<GrayscaleEffect>(gray, g => { g.textureRamp = new Texture2D(256, 1) { name = "GrayRamp" }; g.rampOffset = 0.1f; });
+        var ramp = Obj("RampCamera");
+        Add<Camera>(ramp);
+        Add<ColorCorrectionEffect>(ramp, c => c.textureRamp = new Texture2D(256, 1) { name = "ColorRamp" });
+
+        Add<Camera>(Obj("TouchCamera", null, 0, 10, 0), c => { c.orthographic = true; c.orthographicSize = 5; });
+        Add<TouchCamera>(Named["TouchCamera"]);
+
+        // The billboard goes to the project's Assets/Billboards folder.
+        System.IO.Directory.CreateDirectory(Application.dataPath + "/Billboards");
+        Add<Camera>(Obj("Camera", null, 0, 0, -10));
+        var tree = Obj("Tree");
+        Add<MeshRenderer>(tree);
+        Add<MakeBillboard>(Obj("Billboard"), b => { b.objectToRender = tree; b.imageWidth = 64; b.imageHeight = 32; });
     }
 }

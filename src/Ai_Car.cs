@@ -151,7 +151,9 @@ public class Ai_Car : MonoBehaviour {
             cc.botnum--;
         }
 
-        Object.FindObjectOfType<aim>().RemoveObj(gameObject);
+        // As Car does: the aim is switched off while the player drives.
+        if (aim.AIM)
+            aim.AIM.RemoveObj(gameObject);
     }
 
     /// <summary>

@@ -137,37 +137,15 @@ public class CopsTests : GameTest
     {
         City();
         Quiet();
-        var a = new GameObject("point_car");
-        var b = new GameObject("point_car");
-        a.transform.position = new Vector3(40, 0.5f, 0);
-        b.transform.position = new Vector3(40, 0.5f, 40);
-        foreach (var p in new[] { a, b }) { p.AddComponent<BoxCollider>().isTrigger = true; p.AddComponent<Point_car>(); }
-        a.GetComponent<Point_car>().next = new[] { b };
-        GameObject Car(bool cop)
-        {
-            var g = new GameObject("AiCar");
-            g.AddComponent<BoxCollider>();
-            var ai = g.AddComponent<Ai_Car>();
-            ai.res_Car = Get<Res_Car>("res_car");
-            ai.car = new GameObject("body");
-            ai.car.transform.parent = g.transform;
-            ai.migalka_sound = g.AddComponent<AudioSource>();
-            ai.cop = cop;
-            ai.target = a.transform.position;
-            g.transform.position = new Vector3(40, 0.5f, -20);
-            return g;
-        }
-        var civil = Car(false);
-        Run("step 2");
-        Assert.Equal(new Vector3(40, 0.5f, 40), civil.GetComponent<Ai_Car>().target);
+        var civil = Get<Ai_Car>("AiCar");
+        Run("step 2.5");
+        Assert.Equal(new Vector3(60, 0.5f, 15), civil.target);
 
-        var cop = Car(true);
-        cop.transform.position = new Vector3(10, 0.5f, -10);
+        var cop = Get<Ai_Car>("AiCopCar");
         Control.status = 1;
-        Run("step 0.1");
-        var target = cop.GetComponent<Ai_Car>().target;
-        Assert.Equal((0f, 0f), (target.x, target.z));
-        Assert.True(cop.GetComponent<Ai_Car>().migalka_sound.isPlaying);
+        Run("put AiCopCar 10 0.5 -10", "step 0.1");
+        Assert.Equal((0f, 0f), (cop.target.x, cop.target.z));
+        Assert.True(cop.migalka_sound.isPlaying);
     }
 
     [Fact]

@@ -13,6 +13,7 @@ public class MenuTests : GameTest
         Run("load menu", "press MenuManager MenuManager.SelectLocation 0");
         Assert.True(Obj("LevelMenu").activeSelf);
         Assert.False(Obj("MainMenu").activeSelf);
+        Assert.True(Obj("BackButton").activeSelf && Obj("HomeButton").activeSelf);
         Assert.Equal(("unlocked", "star0"), (Sprite("Level1"), Star("Level1")));
         Assert.Equal(("blocked", "star4"), (Sprite("Level2"), Star("Level2")));
         Assert.False(Obj("Level2").transform.FindChild("Text").gameObject.activeSelf);

@@ -12,10 +12,12 @@ public class PauseTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Obj("pause_menu").activeSelf);
         Assert.False(Obj("by_auto_btn").activeSelf || Control.carcontroll.enabled);
+        Assert.False(Obj("PauseButton").activeSelf || Obj("ViewButton").activeSelf);
         Run("press Control Control.Button_Settings");
         Assert.True(Obj("setting").activeSelf);
         Run("press Control Control.Button_Settings", "press Control Control.button_play");
         Assert.False(Obj("setting").activeSelf || Obj("pause_menu").activeSelf);
+        Assert.True(Obj("PauseButton").activeSelf && Obj("ViewButton").activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Obj("by_auto_btn").activeSelf && Control.carcontroll.enabled);
     }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -7,31 +6,11 @@ using Xunit;
 
 public class ToolsTests : GameTest
 {
-    // Builds a small scene in code, as the engine would load one, and loads it.
-    static void Scene(Action build)
-    {
-        Host.RegisterScene("tools", build);
-        GameTest.Run("load tools");
-    }
-
-    static UAZWP Point(string name, float x, float z)
-    {
-        var g = new GameObject(name);
-        g.transform.position = new Vector3(x, 0, z);
-        return g.AddComponent<UAZWP>();
-    }
-
     [Fact]
     public void ATrackIsARandomChainThatNeverStepsBackWithItsLength()
     {
-        Scene(() =>
-        {
-            var p = new[] { Point("A", 0, 0), Point("B", 10, 0), Point("C", 10, 10), Point("D", 0, 10) };
-            for (int i = 0; i < 4; i++) p[i].near = new[] { p[(i + 1) % 4], p[(i + 3) % 4], p[(i + 2) % 4] };
-            new GameObject("Track").AddComponent<UAZTrack>();
-        });
-        var track = UnityEngine.Object.FindObjectOfType<UAZTrack>();
-        track.Generate(8);
+        Run("load tools", "press Track UAZTrack.Generate 8");
+        var track = Get<UAZTrack>("Track");
         Assert.Equal(8, track.track.Length);
         Assert.Contains(track.track[0], track.startPosition.GetComponent<UAZWP>().near);
         Assert.NotSame(track.startPosition.GetComponent<UAZWP>(), track.track[1]);
@@ -39,60 +18,26 @@ public class ToolsTests : GameTest
         for (int i = 2; i < 8; i++) Assert.NotSame(track.track[i - 2], track.track[i]);
         float sum = 0;
         for (int i = 1; i < 8; i++) sum += Vector3.Distance(track.track[i - 1].transform.position, track.track[i].transform.position);
-        Assert.Equal(sum, track.distance, 0.01f);
+        Assert.Equal("Track UAZTrack.distance = " + sum.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture), Run("show Track UAZTrack.distance"));
         Assert.Equal(track.track[0].transform.position, track.startPosition.transform.position + track.startPosition.transform.forward * Vector3.Distance(track.startPosition.transform.position, track.track[0].transform.position));
-
-        Run("step 0.02");
         Assert.Contains(Gizmos.lines, l => l.from.y == 0.2f && l.color.b == 1);
     }
 
     [Fact]
     public void ImageEffectsHandTheirRampsToTheRenderer()
     {
-        var ramp = new Texture2D(4, 1) { name = "ramp" };
-        Scene(() =>
-        {
-            var cam = new GameObject("Camera");
-            cam.AddComponent<Camera>();
-            var g = cam.AddComponent<GrayscaleEffect>();
-            g.textureRamp = ramp;
-            g.rampOffset = 0.3f;
-        });
-        Run("step 0.02");
-        Assert.Same(ramp, Graphics.lastMaterial.GetTexture("_RampTex"));
-        Assert.Equal(0.3f, Graphics.lastMaterial.GetFloat("_RampOffset"));
-
-        Scene(() =>
-        {
-            var cam = new GameObject("Camera");
-            cam.AddComponent<Camera>();
-            cam.AddComponent<ColorCorrectionEffect>().textureRamp = ramp;
-        });
-        Graphics.lastMaterial = null;
-        Run("step 0.02");
-        Assert.Equal("ColorCorrectionEffect", Graphics.lastMaterial.name);
-        Assert.Same(ramp, Graphics.lastMaterial.GetTexture("_RampTex"));
-        Assert.NotNull(Graphics.lastSource);
+        Run("load tools");
+        Assert.Equal("GrayscaleCamera Camera.imageEffect = GrayscaleEffect (Material, _RampTex GrayRamp (Texture2D), _RampOffset 0.1)", Run("show GrayscaleCamera Camera.imageEffect"));
+        Assert.Equal("RampCamera Camera.imageEffect = ColorCorrectionEffect (Material, _RampTex ColorRamp (Texture2D))", Run("show RampCamera Camera.imageEffect"));
     }
 
     [Fact]
     public void ABillboardIsARealPngWithBlackMadeTransparent()
     {
-        Directory.CreateDirectory(Application.dataPath + "/Billboards");
         var file = Application.dataPath + "/Billboards/billboard.png";
         File.Delete(file);
-        Scene(() =>
-        {
-            new GameObject("Camera").AddComponent<Camera>();
-            var obj = new GameObject("Tree");
-            obj.AddComponent<MeshRenderer>();
-            var b = new GameObject("Billboard").AddComponent<MakeBillboard>();
-            b.objectToRender = obj;
-            b.imageWidth = 64;
-            b.imageHeight = 32;
-        });
-        Run("step 0.04");
-        var cam = UnityEngine.Object.FindObjectOfType<Camera>();
+        Run("load tools", "step 0.02");
+        var cam = Get<Camera>("Camera");
         Assert.True(cam.orthographic);
         Assert.Equal(64f / Screen.width, cam.rect.width, 0.001f);
         var png = File.ReadAllBytes(file);
@@ -111,7 +56,7 @@ public class ToolsTests : GameTest
     {
         File.WriteAllText("screenshot1.png", "");
         File.Delete("screenshot2.png");
-        Scene(() => new GameObject("Shots").AddComponent<TakeScreenshot>());
+        City();
         Run("step 0.02");
         Assert.False(File.Exists("screenshot2.png"));
         Run("key f9", "step 0.02");
@@ -125,14 +70,8 @@ public class ToolsTests : GameTest
     public void OneFingerPansAndTwoFingersZoomAndTurn()
     {
         Host.SetScreen(1000, 1000);
-        Scene(() =>
-        {
-            var cam = new GameObject("TouchCam").AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.orthographicSize = 5;
-            cam.gameObject.AddComponent<TouchCamera>();
-        });
-        var t = GameObject.Find("TouchCam").transform;
+        Run("load tools");
+        var t = Obj("TouchCamera").transform;
         Run("touch 500 500", "touch 400 500");
         Assert.Equal(1f, t.position.x, 0.01f);
         Run("touch", "step 0.02", "touch 400 500 600 500", "touch 300 500 700 500");
@@ -147,10 +86,6 @@ public class ToolsTests : GameTest
         City();
         Assert.InRange(int.Parse(Get<Cameras>("Car_player").name_car), 0, 10000);
         Assert.False(Get<MeshRenderer>("ManPoint").enabled);
-        var a = new GameObject("point_car").AddComponent<Point_car>();
-        a.next = new[] { new GameObject("next") };
-        a.next[0].transform.position = new Vector3(3, 0, 0);
-        Run("step 0.02");
-        Assert.Contains(Gizmos.lines, l => l.from == new Vector3(0, 5, 0) && l.to == new Vector3(3, 5, 0) && l.color.g == 1);
+        Assert.Contains(Gizmos.lines, l => l.from == new Vector3(40, 5.5f, -15) && l.to == new Vector3(60, 5.5f, -15) && l.color.g == 1);
     }
 }

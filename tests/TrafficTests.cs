@@ -92,6 +92,7 @@ public class TrafficTests : GameTest
         woman.GetComponent<Player>().health -= 10;
         Run("step 0.02");
         Assert.Equal(2, All("Blood_woman(Clone)").Length);
+        Assert.Equal("MoveMove", woman.transform.FindChild("WomanBody").GetComponent<Animator>().playing);
         woman.GetComponent<Player>().health = 0;
         Run("step 0.02");
         Assert.True(woman == null);
@@ -145,28 +146,14 @@ public class TrafficTests : GameTest
     [Fact]
     public void AWaypointLinksTheNodeAheadAndFollowsItsTrafficLight()
     {
-        Host.RegisterScene("nodes", () =>
-        {
-            var light = new GameObject("Light").AddComponent<TrafficLight>();
-            light.switchTime = 3;
-            var ahead = new GameObject("Ahead") { tag = "Node" };
-            ahead.transform.position = new Vector3(0, 0, 5);
-            ahead.AddComponent<BoxCollider>();
-            var node = new GameObject("Node") { tag = "Node" };
-            node.AddComponent<MeshRenderer>();
-            var w = node.AddComponent<Waypoint>();
-            w.possibleNodes = new GameObject[4];
-            w.trafficNode = true;
-            w.trafficLight = light.gameObject;
-        });
-        Run("load nodes");
-        var wp = Object.FindObjectOfType<Waypoint>();
-        Assert.Equal("Ahead", wp.possibleNodes[0].name);
+        City();
+        var wp = Get<Waypoint>("Node");
+        Assert.Equal("NodeAhead", wp.possibleNodes[0].name);
         Assert.Null(wp.possibleNodes[1]);
         Assert.False(wp.GetComponent<MeshRenderer>().enabled);
         Run("step 1.1");
         Assert.False(wp.redLight);
-        Run("step 5");
+        Run("step 10");
         Assert.True(wp.redLight);
     }
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public Color backgroundColor;
         [NonSerialized] internal RenderTexture source = new RenderTexture(1, 1, 0), destination = new RenderTexture(1, 1, 0);
+        // The material its image effects last handed the renderer.
+        public Material imageEffect => destination.blitMaterial;
 
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
         public int pixelWidth => (int)(rect.width * Screen.width);
@@ -58,6 +60,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => properties[name] = value;
         public Texture GetTexture(string name) => properties.TryGetValue(name, out var v) ? v as Texture : null;
         public float GetFloat(string name) => properties.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public override string ToString() =>
+            name + " (Material" + string.Concat(properties.Select(p => ", " + p.Key + " " + (p.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : p.Value))) + ")";
     }
 
     public class Texture : Object
@@ -67,6 +71,8 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
+        // The material of the last Graphics.Blit into it.
+        public Material blitMaterial;
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 
@@ -141,11 +147,7 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        // What the last Blit was handed.
-        public static Texture lastSource;
-        public static RenderTexture lastDestination;
-        public static Material lastMaterial;
-        public static void Blit(Texture source, RenderTexture dest, Material mat) { lastSource = source; lastDestination = dest; lastMaterial = mat; }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) => dest.blitMaterial = mat;
     }
 
     public static class Gizmos
