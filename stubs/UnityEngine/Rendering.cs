@@ -58,8 +58,6 @@ namespace UnityEngine
         public Material(string name) { this.name = name; }
         public void SetTexture(string name, Texture value) => properties[name] = value;
         public void SetFloat(string name, float value) => properties[name] = value;
-        public Texture GetTexture(string name) => properties.TryGetValue(name, out var v) ? v as Texture : null;
-        public float GetFloat(string name) => properties.TryGetValue(name, out var v) && v is float f ? f : 0;
         public override string ToString() =>
             name + " (Material" + string.Concat(properties.Select(p => ", " + p.Key + " " + (p.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : p.Value))) + ")";
     }
