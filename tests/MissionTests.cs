@@ -50,6 +50,7 @@ public class MissionTests : GameTest
         var drop = new[] { "DropPoint0", "DropPoint1" }.Select(Obj).Single(d => d.activeSelf);
         Assert.Same(drop, arrowC.target);
         Assert.Equal(new Vector3(-20, 0.75f, 10), Obj("Car_player").transform.position);
+        Assert.True(Pc.missionFlag_steal);
         Assert.Equal("Deliver the car", Get<Text>("MissionState").text);
         Run("step 0.05");
         Assert.Equal(0, Pc.money);
