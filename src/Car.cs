@@ -172,10 +172,11 @@ public class Car : MonoBehaviour {
                     var i = Random.Range(0, current_wp.GetComponent<WP>().next_wps.Count);
 
                     // A null entry is logged by parent name and local position to locate it in the
-                    // scene.
+                    // scene, and another pick is made next frame.
                     if (current_wp.GetComponent<WP>().next_wps[i] == null) {
                         print(current_wp.transform.parent.name);
                         print(current_wp.transform.localPosition);
+                        return;
                     }
 
                     Transform tg = current_wp.GetComponent<WP>().next_wps[i].transform;
@@ -262,9 +263,9 @@ public class Car : MonoBehaviour {
                         agent.stoppingDistance = 4;
                         agent.autoTraverseOffMeshLink = true;
 
-                        // Red shows at count 5, then blue at 10 with a reset, so each colour lasts
+                        // Red shows from count 5, then blue at 10 with a reset, so each colour lasts
                         // about five physics steps.
-                        if (migalka_t == 5) {
+                        if (migalka_t >= 5 && migalka_t < 10) {
                             migalka_red.SetActive(true);
                             migalka_blue.SetActive(false);
                         } else if (migalka_t >= 10) {
@@ -291,10 +292,13 @@ public class Car : MonoBehaviour {
                                         spawncop = true;
                                         Instantiate(prefab, gameObject.transform.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
                                         cc.botnum--;
+                                        oneshot = false;
                                     }
                                 } else {
-                                    oneshot = true;
-                                    cc.botnum++;
+                                    if (!oneshot) {
+                                        oneshot = true;
+                                        cc.botnum++;
+                                    }
 
                                     agent.Resume();
                                     agent.SetDestination(target);
@@ -306,6 +310,7 @@ public class Car : MonoBehaviour {
                                 if (!spawncop) {
                                     Instantiate(prefab, gameObject.transform.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
                                     cc.botnum--;
+                                    oneshot = false;
                                     spawncop = true;
                                 }
                             }

@@ -175,12 +175,12 @@ public class Control : MonoBehaviour {
 			}
 			_t += Time.deltaTime;
 			if(!mission){
-				// With no pursuers alive and no mission, the level drops one step once half the
-				// spawn delay has passed, and aggression resets. _t is not reset here, so the
-				// level keeps falling on later frames.
+				// With no pursuers alive and no mission, the level drops one step each time half
+				// the spawn delay passes, and aggression resets.
 				if(cc.botNum<1 && botnum<1 && status!=0){
 					if(_t>cc.botAddDelay/2){
 						status--;
+						_t = 0;
 					}
 					aggression = 0;
 				}

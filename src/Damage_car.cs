@@ -18,9 +18,9 @@ public class Damage_car : MonoBehaviour {
 	}
 	void Update () {
 		if (use_damage) {
-			// Lose fires once when health goes below zero. oneshot re-arms only if health later
+			// Lose fires once when health reaches zero. oneshot re-arms only if health later
 			// rises above 0.
-			if (health < 0 && !oneshot) {
+			if (health <= 0 && !oneshot) {
 				oneshot = true;
 				UAZModeController.Instance.Lose();
 			}

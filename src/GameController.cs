@@ -173,8 +173,8 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The first close after entering the game re-enables the joysticks and marks the shop as seen;
-    /// later closes return to the GAME panel instead.
+    /// Closing resumes play; the first close after entering the game marks the shop as seen,
+    /// later closes return to the GAME panel.
     /// </summary>
     public void CloseShop()
     {
@@ -191,6 +191,7 @@ public class GameController : MonoBehaviour
             ShowJOY();
             shopOpened = true;
         }
+        SetPause(true);
     }
 
     public void StartShop()

@@ -23,13 +23,14 @@ float delay;
 		cc = FindObjectOfType<Control> ();
 		pc = FindObjectOfType<PlayerController> ();
 
-		// At most 6 bots are allowed, and one spawn is attempted every 3 seconds.
+		// At most 6 of its bots (spawned less killed) live at once, and one spawn is attempted
+		// every 3 seconds.
 		botMax = 6;
 		delay = 3;
 	}
 
 	public bool CanMakeBot(){
-		if (botNum >=botMax) 
+		if (botNum - pc.mission_Kills >=botMax) 
 		  {
 			return false;
 		  }
@@ -73,6 +74,7 @@ float delay;
 					bot [Random.Range (0, bot.Length)], 
 					player.position + newPos, 
 					Quaternion.Euler (new Vector3 (0, Random.Range(0,360), 0)));
+				botNum++;
 			}
 
 		}

@@ -151,6 +151,8 @@ private Animation anim;
             float xHor1 = (joy2.position.y - joyHorstart.y) / 50f;
             joy = new Vector2(x, z);
             joyHor = new Vector2(xHor, xHor1);
+            // Standing on the ground clears the fall speed, so a fall starts from rest.
+            if (controller.isGrounded) vSpeed = 0;
     
             pricelaim();
             changenumber();
@@ -203,8 +205,6 @@ private Animation anim;
             // stays upright.
             if (Mathf.Abs(joy.x) < 0.05f && Mathf.Abs(joy.y) <= 0.05f)
             {
-                // vSpeed builds up on every Move call and nothing here resets it, so downward
-                // speed keeps growing.
                 vSpeed -= gravity * Time.deltaTime;
                 Vector3 dir = Vector3.zero;
                 

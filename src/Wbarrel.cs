@@ -69,6 +69,7 @@ public class Wbarrel : MonoBehaviour {
 
 		}
 
+		enabled = false;
 		Destroy (gameObject);
 	}
 
@@ -80,7 +81,7 @@ public class Wbarrel : MonoBehaviour {
 		if (health < starthealth / 1.5f) {
 			fxfire.SetActive(true);
 		}
-		// Explossion destroys this object, so it runs at most once.
+		// Explossion disables this script and destroys the object, so it runs at most once.
 		if (health <= 0f) {
 			Explossion();
 		}

@@ -393,7 +393,7 @@ public class Weapon : MonoBehaviour {
     }
     /// <summary>
     /// Picks the candidate whose line of sight to target hits "Player" with the largest dot against
-    /// world forward; a blocked ray resets the choice to null.
+    /// world forward; a blocked or missing ray resets the choice to null, a missing entry is skipped.
     /// </summary>
     public GameObject close2center(List<GameObject> obj, GameObject target)
     {
@@ -406,7 +406,8 @@ public class Weapon : MonoBehaviour {
             GameObject Target = obj[Random.Range(0, obj.Count)];
             for (int i = 0; i < obj.Count; i++)
             {
-                if (obj[i] != null) directionToTarget = target.transform.position - obj[i].transform.position;
+                if (obj[i] == null) continue;
+                directionToTarget = target.transform.position - obj[i].transform.position;
 
                 directionToTarget.Normalize();
 
@@ -416,7 +417,7 @@ public class Weapon : MonoBehaviour {
                 {
                     Debug.DrawLine(ray.origin, hit.point, new Color(1, 0, 0), 0.1f);
                 }
-                if (hit.collider.tag == "Player")
+                if (hit.collider != null && hit.collider.tag == "Player")
                 {
 
                     dotProduct = Vector3.Dot(Vector3.forward, directionToTarget);

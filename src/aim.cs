@@ -142,10 +142,8 @@ public class aim : MonoBehaviour {
 				   	   try{
 				   			if (enemy [i] != null && enemy [i].gameObject.GetInstanceID () == obj.gameObject.GetInstanceID ()) {
 								enemy [i] = null;
+								enemy.RemoveAt (i--);
 						} 
-						// Removing inside a forward loop skips the element after each removal, so
-						// entries can be left over.
-						enemy.Remove (enemy [i]);
 					    } catch{
 				  			   enemy [i] = null;
 						}
@@ -166,9 +164,8 @@ public class aim : MonoBehaviour {
 					if (enemy[i] != null && enemy[i].gameObject.GetInstanceID() == other.gameObject.GetInstanceID())
 					{
 						enemy[i] = null;
+						enemy.RemoveAt(i--);
 					} 
-					
-					enemy.Remove(enemy[i]);
 				}
 				change = true;
 

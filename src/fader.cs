@@ -44,8 +44,7 @@ public class fader : MonoBehaviour {
 			// speed 1 clears in half a second.
 			t -= Time.deltaTime * speed;
 
-			// coloroffade keeps its starting alpha, so the image holds one colour until it is
-			// cleared.
+			coloroffade.a = t;
 			GetComponent<UnityEngine.UI.Image>().color = coloroffade;
 
 			if (t < 0f)

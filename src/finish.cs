@@ -25,6 +25,8 @@ public class finish : MonoBehaviour {
         // Any car or the player finishing grants 1000 money and ends the mission.
         if (other.tag == "car" || other.tag == "Player")
         {
+            // The first arrival ends it; the collider goes so no other can reach it again.
+            GetComponent<Collider>().enabled = false;
 
             
             pc.money += 1000;

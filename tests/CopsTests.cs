@@ -19,8 +19,10 @@ public class CopsTests : GameTest
         Run("step 0.1");
         Assert.Equal(5, Control.status);
 
+        // The level falls one step at each half spawn delay (2 s at 5 .. 7.5 s at 1).
+        Get<BotAdder>("BotAdder").enabled = false;
         Control.mission = false;
-        Run("step 8");
+        Run("step 21");
         Assert.Equal((0, 0), (Control.status, Control.aggression));
     }
 
@@ -113,6 +115,10 @@ public class CopsTests : GameTest
         Assert.Single(Clones("CopBot"));
         Assert.Equal(Vector3.zero, car.agent.velocity);
         Assert.True(car.migalka_red.activeSelf != car.migalka_blue.activeSelf);
+        // Out of range it releases its chase slot once.
+        car.transform.position = new Vector3(0, 0.5f, 200);
+        Run("step 0.1");
+        Assert.Equal(0, Control.botnum);
     }
 
     [Fact]
@@ -130,6 +136,7 @@ public class CopsTests : GameTest
             Run("step 0.02");
         }
         Assert.Empty(Clones("CopBot"));
+        Assert.Equal(1, Control.botnum);
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class DamageTests : GameTest
 
         Run("put Car_player 200 0.75 200", "step 0.05");
         Assert.Equal(0, car.health);
-        Assert.True(Obj("end_menu").activeSelf && !Obj("by_auto_btn").activeSelf);
+        Assert.True(Obj("end_menu").activeSelf && !Obj("by_auto_btn").activeSelf && Obj("LoseScreen").activeSelf);
         Assert.Equal(1, Count("Explosion(Clone)"));
         Assert.Equal(0.0f, Obj("life_bar").transform.localScale.x);
     }
@@ -81,8 +81,9 @@ public class DamageTests : GameTest
         Run("step 0.05");
         Assert.True(Obj("BarrelFire").activeSelf);
         barrel.GetComponent<Player>().health = 0;
-        Run("step 0.05");
+        Host.Run(0.06f, 0.06f); // one slow frame of three physics steps
         Assert.True(barrel == null);
+        Assert.Equal(1, Count("Explosion(Clone)"));
         Assert.Equal(2000 - 30, Player.health);
         Assert.Equal(100 - 10, bot.GetComponent<Player>().health);
     }
@@ -106,7 +107,7 @@ public class DamageTests : GameTest
         Player.health = 1900;
         Run("put FPSController -8 0.5 0", "step 0.05");
         Assert.Equal(2000, Player.health);
-        Assert.Equal(new Color(0, 0.85f, 0, 0.5f).ToString(), Get<Image>("fader").color.ToString());
+        Assert.Equal(new Color(0, 0.85f, 0, 0.44f).ToString(), Get<Image>("fader").color.ToString());
         Assert.True(Get<AudioSource>("sndHealthPack").isPlaying);
         Assert.Null(GameObject.Find("HealthPack"));
         Run("step 0.6");

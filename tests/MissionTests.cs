@@ -91,6 +91,10 @@ public class MissionTests : GameTest
         Assert.Equal("0/" + Pc.missionFlag_KillsNeed, Get<Text>("Kills").text);
         Run("step 3.1");
         Assert.NotEmpty(Object.FindObjectsOfType<BotController>());
+        // At most six of its bots are alive at once.
+        Get<BotAdder>("BotAdder").enabled = false;
+        Run("step 24");
+        Assert.Equal(6, All("CopBot(Clone)").Length);
 
         Pc.mission_Kills = Pc.missionFlag_KillsNeed;
         Run("step 0.05");
@@ -138,7 +142,9 @@ public class MissionTests : GameTest
         Assert.Equal(1000, Pc.money);
         Assert.Equal("Mission Complete", Miss.text);
         Assert.False(Control.mission || Obj("arrow").activeSelf);
-        Run("step 3.1");
+        Run("put FPSController 0 0.5 0", "step 0.5", "put FPSController -30 0.5 60", "step 0.05");
+        Assert.Equal(1000, Pc.money);
+        Run("step 2.6");
         Assert.False(Miss.enabled);
         Assert.True(Obj("FinishPoint") == null);
     }

@@ -45,6 +45,9 @@ public class OnFootTests : GameTest
         Assert.Equal(0f, Body.GetFloat("Speed_f"));
         Run("put FPSController 300 0.5 -300", "step 60");
         Assert.Equal(0.5f, Player.position.y);
+        // Stepping off the ground's edge starts the fall from rest.
+        Run("put FPSController 1200 0.5 0", "step 0.1");
+        Assert.True(Player.position.y > 0.49f);
     }
 
     [Fact]

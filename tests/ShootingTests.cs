@@ -143,7 +143,17 @@ public class ShootingTests : GameTest
         Assert.Empty(aimC.enemy);
         Assert.Null(Guns.weapons[0].target);
 
+        // Only the one that leaves or is destroyed drops out.
         bot.transform.position = new Vector3(2, 0.5f, 15);
+        var other = Still("CopBot", -2, 15);
+        var car = Still("TrafficCar", 4, 20);
+        var car2 = Still("TrafficCar", -4, 20);
+        Run("step 0.1");
+        other.transform.position = new Vector3(2, 0.5f, -30);
+        Object.Destroy(car2);
+        Run("step 0.1");
+        Assert.Equal(new[] { bot, car }.OrderBy(g => g.GetInstanceID()), aimC.enemy.OrderBy(g => g.GetInstanceID()));
+        Object.Destroy(car);
         Run("step 0.1");
         bot.GetComponent<BotController>().isActive = true;
         bot.GetComponent<Player>().health = 0;

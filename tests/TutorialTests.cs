@@ -38,8 +38,8 @@ public class TutorialTests : GameTest
         Run("press GameController GameController.CloseShop", "press Mission_1 Mission_1.Go_back_tutor");
         Assert.False(Obj("SHOP").activeSelf);
         Assert.Equal((1, 100), (PlayerPrefs.GetInt("w11"), PlayerPrefs.GetInt("Score1")));
+        Assert.Equal(1f, Time.timeScale);
 
-        Time.timeScale = 1;
         TouchSergei();
         Assert.True(Obj("FinishPoint").activeSelf);
         Assert.Same(Obj("FinishPoint"), ArrowTarget);

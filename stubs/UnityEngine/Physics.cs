@@ -63,15 +63,20 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        // Set by the last Move that was stopped by a box below it.
+        public bool isGrounded;
+
         // Stops at the first solid box in the way, however long the move, and slides along it.
         public void Move(Vector3 motion)
         {
             if (!enabled) return;
+            isGrounded = false;
             for (int i = 0; i < 3; i++)
             {
                 var (t, axis) = Physics.Sweep(this, motion);
                 transform.position += motion * t;
                 if (axis < 0) break;
+                if (axis == 1 && motion.y < 0) isGrounded = true;
                 motion *= 1 - t;
                 motion[axis] = 0;
             }
