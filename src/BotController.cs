@@ -3,7 +3,7 @@ public class BotController : MonoBehaviour
 {
 	public int health;
 	private Transform player;
-	private Vector3 p_dv;
+	private Vector3 playerOffset;
 	public int state;
 	public WeaponController weapons;
 	public GameObject[] weaponsMesh;
@@ -32,7 +32,7 @@ public class BotController : MonoBehaviour
 
         agent = GetComponent<NavMeshAgent>();
 
-        p_dv = Vector3.zero;
+        playerOffset = Vector3.zero;
 		currenthealth = health;
        
         
@@ -78,7 +78,7 @@ public class BotController : MonoBehaviour
 
                     if (agent.isOnNavMesh)
                     {
-                        agent.SetDestination(player.position + p_dv);
+                        agent.SetDestination(player.position + playerOffset);
                     }
                     else
                     {
@@ -94,16 +94,15 @@ public class BotController : MonoBehaviour
 				{
                     transform.LookAt(player.position);
                     // Only the yaw is kept, so the bot stays upright however high the player is.
-                    float yv = transform.rotation.eulerAngles.y;
-                    transform.rotation = Quaternion.Euler(new Vector3(0, yv, 0));
+                    float yaw = transform.rotation.eulerAngles.y;
+                    transform.rotation = Quaternion.Euler(new Vector3(0, yaw, 0));
                     RaycastHit hit;
-                    // 256 is 1 << 8, the same layer as playerlayer, so the ray only hits layer 8.
-                    var alayers = 256;
 
-					Vector3 dv = player.position - transform.position;
-					dv.Normalize();
-					Ray k = new Ray(transform.position, dv);
-                    if (Physics.Raycast(k, out hit, 30, alayers))
+					Vector3 toPlayer = player.position - transform.position;
+					toPlayer.Normalize();
+					Ray ray = new Ray(transform.position, toPlayer);
+                    // The ray only hits the player's layer.
+                    if (Physics.Raycast(ray, out hit, 30, playerlayer))
                     {
                         if (hit.collider.tag == "Player")
                         {
@@ -127,8 +126,8 @@ public class BotController : MonoBehaviour
 				if (Time.frameCount % 3 == 0)
 				{
                     transform.LookAt(player.position);
-                    float yv = transform.rotation.eulerAngles.y;
-                    transform.rotation = Quaternion.Euler(new Vector3(0, yv, 0));
+                    float yaw = transform.rotation.eulerAngles.y;
+                    transform.rotation = Quaternion.Euler(new Vector3(0, yaw, 0));
                     if (UnityEngine.Random.Range(0, 5) == 1)
 					{
 						weapons.Fire();
@@ -168,8 +167,8 @@ public class BotController : MonoBehaviour
 				{
 					RaycastHit hit;
 
-					Ray k = new Ray(transform.position, transform.forward);
-					if (Physics.Raycast(k, out hit))
+					Ray ray = new Ray(transform.position, transform.forward);
+					if (Physics.Raycast(ray, out hit))
 					{
 						if (hit.collider.tag == "Player")
 						{
@@ -182,12 +181,12 @@ public class BotController : MonoBehaviour
 				if (Vector3.Distance(transform.position, player.position) < 3 && Time.frameCount % 10 == 0)
 				{
                     transform.LookAt(player.position);
-                    float yv = transform.rotation.eulerAngles.y;
-                    transform.rotation = Quaternion.Euler(new Vector3(0, yv, 0));
+                    float yaw = transform.rotation.eulerAngles.y;
+                    transform.rotation = Quaternion.Euler(new Vector3(0, yaw, 0));
                     RaycastHit hit;
 
-					Ray k = new Ray(transform.position, transform.forward);
-					if (Physics.Raycast(k, out hit))
+					Ray ray = new Ray(transform.position, transform.forward);
+					if (Physics.Raycast(ray, out hit))
 					{
 						if (hit.collider.tag == "Player")
 						{
@@ -237,10 +236,10 @@ public class BotController : MonoBehaviour
 		animator.SetBool("Death_b", true);
         if (agent.isActiveAndEnabled)
         agent.Stop();
-		GameObject B =  (GameObject) Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3(UnityEngine.Random.Range(-5f, 5f), 180, UnityEngine.Random.Range(-5f, 5f))));
+		GameObject ragdoll = (GameObject) Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3(UnityEngine.Random.Range(-5f, 5f), 180, UnityEngine.Random.Range(-5f, 5f))));
 
 		// The ragdoll gets a one-off push along world X.
-		B.GetComponentInChildren<Rigidbody>().AddForce(10, 0, 0, ForceMode.Impulse);
+		ragdoll.GetComponentInChildren<Rigidbody>().AddForce(10, 0, 0, ForceMode.Impulse);
 		gameObject.SetActive(false);
 		BotRagDoll.SetActive(true);
 		
@@ -273,18 +272,18 @@ public class BotController : MonoBehaviour
 	/// </summary>
 	bool CanSeePlayer()
 	{
-		Vector3 dv = player.transform.position - transform.position;
+		Vector3 toPlayer = player.transform.position - transform.position;
 
-		if (Vector3.Angle(dv, transform.forward) < 90 && Vector3.Distance(transform.position, player.transform.position) <= 10f)
+		if (Vector3.Angle(toPlayer, transform.forward) < 90 && Vector3.Distance(transform.position, player.transform.position) <= 10f)
 		{
 			return true;
 		}
 
-		if (Vector3.Angle(dv, transform.forward) < 15)
+		if (Vector3.Angle(toPlayer, transform.forward) < 15)
 		{
 			// check for raycast sightline
 			RaycastHit hit;
-			if (Physics.Raycast(transform.position, dv, out hit, RayRange))
+			if (Physics.Raycast(transform.position, toPlayer, out hit, RayRange))
 			{
 				if (hit.collider.gameObject == player.gameObject)
 				{

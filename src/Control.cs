@@ -61,7 +61,7 @@ public class Control : MonoBehaviour {
 
 	public int botnum;
 	public bool mission;
-	bool avto;
+	bool wasDriving;
 	/// <summary>
 	/// Returns the cached instance, or searches the scene the first time. GameController is a
 	/// separate static that Awake sets.
@@ -111,12 +111,10 @@ public class Control : MonoBehaviour {
 		kppD_btn.SetActive(true); 
 		kppR_btn.SetActive(false);
 
-		GameObject g = null;
 		// The intro music object is removed so it does not keep playing over the level.
-		g = GameObject.Find("Music_intro");
-		if (g != null){
-			Destroy(g.gameObject);
-			g = null;
+		GameObject music = GameObject.Find("Music_intro");
+		if (music != null){
+			Destroy(music);
 		}
 		Explosion = Resources.Load("Explosion") as GameObject;
 	}
@@ -137,11 +135,12 @@ public class Control : MonoBehaviour {
 			cc.HideJOY();
 		}
 		// While time is frozen, the car controller is disabled once and the drive button hidden.
-		// avto remembers that the player was driving so the first unpaused frame can restore both.
+		// wasDriving remembers that the player was driving so the first unpaused frame can restore
+		// both.
 		if (Time.timeScale == 0) {
-			if (!pauseone) {
+			if (!pauseHandled) {
 				if (by_auto_btn.activeSelf) {
-					avto = true;
+					wasDriving = true;
 					by_auto_btn.SetActive (false);
 					by_auto_btn.SetActive (false);
 					car_transform.GetComponent<RCCCarControllerV2> ().enabled = false;
@@ -149,12 +148,12 @@ public class Control : MonoBehaviour {
 				if (by_auto_btn.activeSelf) {
 					car_transform.GetComponent<RCCCarControllerV2> ().enabled = false;
 				}
-				pauseone = true;
+				pauseHandled = true;
 			}
 		} else {
-			if (pauseone) {
-				if (avto) {
-					avto = false;
+			if (pauseHandled) {
+				if (wasDriving) {
+					wasDriving = false;
 					by_auto_btn.SetActive(true);
 					if(!car_transform.GetComponent<RCCCarControllerV2>().enabled){
 						car_transform.GetComponent<RCCCarControllerV2>().enabled=true;
@@ -163,7 +162,7 @@ public class Control : MonoBehaviour {
 				if(by_auto_btn.activeSelf && !car_transform.GetComponent<RCCCarControllerV2>().enabled){
 					car_transform.GetComponent<RCCCarControllerV2>().enabled=true;
 				}
-				pauseone = false;
+				pauseHandled = false;
 			}
 		}
 
@@ -241,14 +240,14 @@ public class Control : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pause mirrors the Update pause handling: if driving, it remembers that in avto and disables
-	/// the car controller before freezing time.
+	/// Pause mirrors the Update pause handling: if driving, it remembers that in wasDriving and
+	/// disables the car controller before freezing time.
 	/// </summary>
 	public void button_pause()
 	{
 		GetComponent<AudioSource>().PlayOneShot(Butt);
 		if(by_auto_btn.activeSelf){
-			 avto = true;
+			 wasDriving = true;
 			by_auto_btn.SetActive (false);
 			by_auto_btn.SetActive (false);
 			car_transform.GetComponent<RCCCarControllerV2> ().enabled = false;
@@ -260,7 +259,7 @@ public class Control : MonoBehaviour {
 		pause_menu.SetActive (true);
 		cc.HideJOY ();
 	}
-	bool radiob=false;
+	bool radioOn=false;
 	/// <summary>
 	/// Toggles the radio. The track index advances on both on and off, wrapping to 0 past the last
 	/// clip.
@@ -268,8 +267,8 @@ public class Control : MonoBehaviour {
 	public void button_radio()
 	{
 		GetComponent<AudioSource>().PlayOneShot(Butt);
-		radiob = !radiob;
-		if (radiob==false) {
+		radioOn = !radioOn;
+		if (radioOn==false) {
 			radio_source.Stop ();
 		}else{
 			radio_source.PlayOneShot (radio[i_radio]);
@@ -527,6 +526,6 @@ public Cam my_camera;
 		pause_menu.SetActive(false);
 		end_menu.SetActive(false);
 	}
-bool pauseone;
+bool pauseHandled;
 public int typecar;
 }

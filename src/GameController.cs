@@ -94,8 +94,8 @@ public class GameController : MonoBehaviour
         {
             _t = botAddDelay;
         }
-        var a = PlayerPrefs.GetInt("Location", 0);
-        currentLevel = PlayerPrefs.GetInt("LevelCurrent" + a, 1);
+        var location = PlayerPrefs.GetInt("Location", 0);
+        currentLevel = PlayerPrefs.GetInt("LevelCurrent" + location, 1);
         // Level 10 is the menu's survival run: bots come in waves around the player.
         if (currentLevel == 10)
         {
@@ -155,8 +155,8 @@ public class GameController : MonoBehaviour
         {
             // A missing "tutor" key counts as 1, so a fresh install shows the tutorial; any value
             // of 0 or less skips it and resumes play instead.
-            var b = (PlayerPrefs.HasKey("tutor")) ? PlayerPrefs.GetInt("tutor") : 1;
-            if (b > 0)
+            var tutorState = (PlayerPrefs.HasKey("tutor")) ? PlayerPrefs.GetInt("tutor") : 1;
+            if (tutorState > 0)
             {
                 tutor.SetActive(true);
                 playerController.UpdateScore();
@@ -327,21 +327,21 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void SetPause(bool on)
     {
-        var a = GameObject.FindGameObjectsWithTag("Player");
-        foreach (var b in a)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        foreach (var playerObject in players)
         {
-            if (b.GetComponent<Player>() && b.GetComponent<Player>().health > 0)
+            if (playerObject.GetComponent<Player>() && playerObject.GetComponent<Player>().health > 0)
             {
-                b.GetComponent<Player>().SetActive(on);
+                playerObject.GetComponent<Player>().SetActive(on);
             }
         }
 
-        var c = GameObject.FindGameObjectsWithTag("bot");
-        foreach (var d in c)
+        var bots = GameObject.FindGameObjectsWithTag("bot");
+        foreach (var botObject in bots)
         {
-            if (d.GetComponent<Player>() && d.GetComponent<Player>().health > 0)
+            if (botObject.GetComponent<Player>() && botObject.GetComponent<Player>().health > 0)
             {
-                d.GetComponent<Player>().SetActive(on);
+                botObject.GetComponent<Player>().SetActive(on);
             }
         }
 
@@ -403,8 +403,8 @@ public class GameController : MonoBehaviour
             {
                 // The angle is an integer passed to Cos and Sin, which take radians, so spawn
                 // points fall on the circle of the given radius but not evenly by degree.
-                var a = UnityEngine.Random.Range(0, 360);
-                var pos = new Vector3(radius * Mathf.Cos(a), 0f, radius * Mathf.Sin(a));
+                var angle = UnityEngine.Random.Range(0, 360);
+                var pos = new Vector3(radius * Mathf.Cos(angle), 0f, radius * Mathf.Sin(angle));
                 Instantiate(bot[UnityEngine.Random.Range(0, bot.Length)], player.position + pos,
                     Quaternion.Euler(new Vector3(0f, UnityEngine.Random.Range(0, 360), 0f)));
             }
@@ -415,10 +415,10 @@ public class GameController : MonoBehaviour
     {
         if (CanMakeBot())
         {
-            var a = UnityEngine.Random.Range(0, 360);
+            var angle = UnityEngine.Random.Range(0, 360);
             // Adding radius/2 to both axes shifts the circle's centre off the player, so bots
             // appear biased toward +x and +z.
-            var pos = new Vector3(radius * Mathf.Cos(a) + radius / 2f, 0f, radius * Mathf.Sin(a) + radius / 2f);
+            var pos = new Vector3(radius * Mathf.Cos(angle) + radius / 2f, 0f, radius * Mathf.Sin(angle) + radius / 2f);
             // Until the control status exceeds 4, only the first bot prefab is used.
             if (cc.status > 4)
             {

@@ -18,22 +18,20 @@ public class Screen2 : MonoBehaviour {
 		// Reset each time the screen starts, not only at field initialisation.
 		rot=90;
 	
-		GameObject _gameObject = null;
 		// Gameplay music is removed so it does not play over the intro track.
-		_gameObject = GameObject.Find("Music_play");
-		if(_gameObject != null)
+		GameObject music = GameObject.Find("Music_play");
+		if(music != null)
 		{
-			Destroy(_gameObject.gameObject);
-			_gameObject = null;
+			Destroy(music);
 		}
 		
-		_gameObject = GameObject.Find("Music_intro");
+		music = GameObject.Find("Music_intro");
 		// The intro music is created only when missing, so one copy stays when the scene is
 		// entered again.
-		if (_gameObject == null) {
-			_gameObject = (GameObject)Instantiate(Resources.Load("Music_intro",typeof(GameObject)));
-			_gameObject.transform.position = Vector3.zero;
-			_gameObject.name = "Music_intro";
+		if (music == null) {
+			music = (GameObject)Instantiate(Resources.Load("Music_intro",typeof(GameObject)));
+			music.transform.position = Vector3.zero;
+			music.name = "Music_intro";
 		}
 	}
 	
