@@ -125,8 +125,8 @@ public class Ai_Car : MonoBehaviour {
 
         // Health starts at 150, and only values below zero destroy the car, so exactly 0 survives.
         if (health < 0) {
-            GameObject explose = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
-            explose.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            GameObject explosion = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
+            explosion.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
             cc.aggression++;
             Object.FindObjectOfType<PlayerController>().mission_Kills++;
             Destroy(gameObject);
@@ -163,8 +163,8 @@ public class Ai_Car : MonoBehaviour {
     void OnTriggerEnter(Collider other) {
         if (other.name == "point_car") {
             Point_car pc = other.GetComponent<Point_car>();
-            int w = Random.Range(0, pc.next.Length);
-            target = new Vector3(pc.next[w].transform.position.x, pc.next[w].transform.position.y, pc.next[w].transform.position.z);
+            int next = Random.Range(0, pc.next.Length);
+            target = new Vector3(pc.next[next].transform.position.x, pc.next[next].transform.position.y, pc.next[next].transform.position.z);
             target2 = target;
 
         }

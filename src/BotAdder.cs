@@ -39,7 +39,7 @@ public class BotAdder : MonoBehaviour
         {
             // The offset lies in a square of side 2 * radius around this object, not a circle.
             Vector3 rPos = new Vector3(Random.Range(-radius, radius), 0, Random.Range(-radius, radius));
-            Instantiate(bot, (transform.position + rPos), Quaternion.Euler(new Vector3(0, (float)Random.Range(0, 360), 0)));
+            Instantiate(bot, (transform.position + rPos), Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0)));
 
         }
 	}

@@ -37,7 +37,7 @@ public class BotHPBar : MonoBehaviour
 		{
 			// Health is taken as a fraction of the starting value: 30 of 120 gives a red bar of
 			// 0.25 and a white bar of 0.75.
-			percentage = (float)bot.health / (float)starthealth;
+			percentage = (float)bot.health / starthealth;
 			redBar.localScale = new Vector3(percentage, redBar.localScale.y, redBar.localScale.z);
 			whiteBar.localScale = new Vector3(1f - percentage, redBar.localScale.y, redBar.localScale.z);
 

@@ -31,17 +31,10 @@ public class Cam : MonoBehaviour {
         if (Time.timeScale != 0) {
             if (Switch) {
 
-                float wantedAngel = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y, ref yVelocity, smooth);
-                float wantedAngel2 = Mathf.SmoothDampAngle(transform.eulerAngles.x, target.eulerAngles.x, ref xVelocity, smooth);
+                float wantedAngleY = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y, ref yVelocity, smooth);
+                float wantedAngleX = Mathf.SmoothDampAngle(transform.eulerAngles.x, target.eulerAngles.x, ref xVelocity, smooth);
 
-                Vector3 const_1 = target.position;
-
-                {
-                    const_1 += Quaternion.Euler(wantedAngel2, wantedAngel, 0) * new Vector3(0, 0, -distance);
-
-                }
-
-                transform.eulerAngles = new Vector3(wantedAngel2, wantedAngel, 0);
+                transform.eulerAngles = new Vector3(wantedAngleX, wantedAngleY, 0);
 
                 // dir points backward from the camera. The boom is shortened to the first hit on
                 // lineOfSightMask. The default mask 0 hits nothing, so the full distance is used.

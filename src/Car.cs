@@ -101,15 +101,14 @@ public class Car : MonoBehaviour {
     /// </summary>
     void CloserWP() {
 
-        GameObject[] gos;
-        gos = GameObject.FindGameObjectsWithTag("WP");
+        GameObject[] waypoints = GameObject.FindGameObjectsWithTag("WP");
         var dist = 9990.0f;
 
-        for (int i = 0; i < gos.Length; i++) {
+        for (int i = 0; i < waypoints.Length; i++) {
 
-            if (Vector3.Distance(gos[i].transform.position, gameObject.transform.position) < dist) {
-                dist = Vector3.Distance(gos[i].transform.position, gameObject.transform.position);
-                current_wp = gos[i].transform;
+            if (Vector3.Distance(waypoints[i].transform.position, gameObject.transform.position) < dist) {
+                dist = Vector3.Distance(waypoints[i].transform.position, gameObject.transform.position);
+                current_wp = waypoints[i].transform;
             }
         }
 
@@ -179,8 +178,7 @@ public class Car : MonoBehaviour {
                         return;
                     }
 
-                    Transform tg = current_wp.GetComponent<WP>().next_wps[i].transform;
-                    current_wp = tg;
+                    current_wp = current_wp.GetComponent<WP>().next_wps[i].transform;
                     agent.SetDestination(current_wp.position);
                 }
             }
@@ -189,8 +187,8 @@ public class Car : MonoBehaviour {
     }
 
     void DeathAction() {
-        GameObject explode = Instantiate(cc.Explosion) as GameObject;
-        explode.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        GameObject explosion = Instantiate(cc.Explosion);
+        explosion.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         cc.aggression++;
         Object.FindObjectOfType<PlayerController>().mission_Kills++;
         Destroy(gameObject);

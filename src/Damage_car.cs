@@ -34,8 +34,8 @@ public class Damage_car : MonoBehaviour {
 					// The explosion and end menu run only once, because the end menu being active
 					// blocks a repeat.
 					if (health <= 0 && !control.Replay && !control.Quit && !control.end_menu.activeSelf) {
-						GameObject Medkit = (GameObject)Instantiate (Resources.Load ("Explosion", typeof(GameObject)));
-						Medkit.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+						GameObject explosion = (GameObject)Instantiate (Resources.Load ("Explosion", typeof(GameObject)));
+						explosion.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
 						control.Pause = true;
 						Time.timeScale = 0f;
 						control.end_menu.SetActive (true);
@@ -47,8 +47,8 @@ public class Damage_car : MonoBehaviour {
 				// A car that is not the player's, destroyed while the player is on foot, also ends
 				// the game.
 				if (health <= 0 && !Control.GameController.by_auto_btn.activeSelf) {
-					GameObject Medkit = (GameObject)Instantiate (Resources.Load ("Explosion", typeof(GameObject)));
-					Medkit.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+					GameObject explosion = (GameObject)Instantiate (Resources.Load ("Explosion", typeof(GameObject)));
+					explosion.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
 					UAZModeController.Instance.Lose();
 					Destroy (gameObject);
 					
@@ -64,10 +64,8 @@ public class Damage_car : MonoBehaviour {
 				health = 0;
 			}
 			if (other.tag == "bot") {
-				int x = Control.GameController.cc.playerController.score;
 				// A bot hit costs 5 score, clamped at 0, and 10 health.
-				x = Mathf.Max(0, x-5);
-				Control.GameController.cc.playerController.score = x;
+				Control.GameController.cc.playerController.score = Mathf.Max(0, Control.GameController.cc.playerController.score-5);
 				Control.GameController.cc.playerController.score2.GetComponent<UAZScoreUI>().PlusScore(-5);
 				Control.GameController.cc.playerController.UpdateScore();
 				health -= 10;

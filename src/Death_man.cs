@@ -36,26 +36,26 @@ public class Death_man : MonoBehaviour {
 		// currenthealth is the value at the last LateUpdate, so blood spawns on every frame where
 		// health dropped.
 		if (currenthealth > player.health) {
-			GameObject g;
+			GameObject blood;
 			if (woman) {
-				g = Instantiate (bloodwoman) as GameObject;
+				blood = Instantiate (bloodwoman);
 			} else {
-				g = Instantiate (bloodman) as GameObject;
+				blood = Instantiate (bloodman);
 			}
-			g.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.8f, transform.position.z);
+			blood.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.8f, transform.position.z);
 		}
 	}
 	void LateUpdate(){
 		currenthealth = player.health;
 	}
 	void DeathAction(){
-		GameObject g;
+		GameObject blood;
 		if (woman) {
-			g = Instantiate (bloodwoman) as GameObject;
+			blood = Instantiate (bloodwoman);
 		} else {
-			g = Instantiate (bloodman) as GameObject;
+			blood = Instantiate (bloodman);
 		}
-		g.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.8f, transform.position.z);
+		blood.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.8f, transform.position.z);
 		// Frees this pedestrian's spawn slot and lowers the live count.
 		ai_Man.res_Man.man[ai_Man.i]=0;
 		ai_Man.res_Man.botNum--;

@@ -30,10 +30,10 @@ public class MakeBillboard : MonoBehaviour {
         rh /= Screen.height;
         cam.rect = new Rect(0, 0, rw, rh);
 
-        Bounds bb = objectToRender.GetComponent<Renderer>().bounds;
+        Bounds bounds = objectToRender.GetComponent<Renderer>().bounds;
 
         cam.nearClipPlane = 0.5f;
-        cam.farClipPlane = -cam.transform.position.z + 100.0f + bb.max.z;
+        cam.farClipPlane = -cam.transform.position.z + 100.0f + bounds.max.z;
         // Wait for the end of the frame so the camera has rendered with the new rect and clip
         // planes before ReadPixels copies the screen.
         yield return new WaitForEndOfFrame();
@@ -42,8 +42,7 @@ public class MakeBillboard : MonoBehaviour {
         tex.ReadPixels(new Rect(0, 0, imageWidth, imageHeight), 0, 0);
         tex.Apply();
 
-        Color bCol = cam.backgroundColor;
-        Color alpha = bCol;
+        Color alpha = cam.backgroundColor;
         alpha.a = 0;
         
         // Pure black pixels (r, g and b all 0) become the background colour with alpha 0. Every

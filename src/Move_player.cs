@@ -67,28 +67,28 @@ private Animation anim;
     /// Returns the element nearest to target, or null for an empty list. The random pick is the
     /// fallback when nothing lies within squared distance 10000 (100 units).
     /// </summary>
-    private GameObject closedobj(List<GameObject> obj, GameObject target)
+    private GameObject closestObj(List<GameObject> obj, GameObject target)
     {
         float dist = 10000;
 
         if (obj.Count > 0)
         {
-            GameObject closedobj = obj[Random.Range(0, obj.Count)];
+            GameObject closest = obj[Random.Range(0, obj.Count)];
             for (int i = 0; i < obj.Count; i++)
             {
                 if ((target.transform.position - obj[i].transform.position).sqrMagnitude < dist)
                 {
                     dist = (target.transform.position - obj[i].transform.position).sqrMagnitude;
-                    closedobj = obj[i];
+                    closest = obj[i];
                 }
             }
-            return closedobj;
+            return closest;
         }
         else
             return null;
     }
 
-	private void pricelaim()
+	private void aimCrosshair()
 	{
 		if (wpc.weapons[wpc.currentWeaponId].target != null)
 		{
@@ -106,7 +106,7 @@ private Animation anim;
     /// <summary>
     /// Maps weapon ids 0 to 6 onto animator types 1 to 7. Any other id leaves type unchanged.
     /// </summary>
-    private void changenumber()
+    private void updateWeaponType()
     {
         switch (wpc.currentWeaponId)
         {
@@ -148,14 +148,14 @@ private Animation anim;
             animator.gameObject.transform.position = gameObject.transform.position;
             // Vertical look comes from the raw joystick offset, not from an input axis. A 50 pixel
             // drag from the start position gives 1.
-            float xHor1 = (joy2.position.y - joyHorstart.y) / 50f;
+            float yHor = (joy2.position.y - joyHorstart.y) / 50f;
             joy = new Vector2(x, z);
-            joyHor = new Vector2(xHor, xHor1);
+            joyHor = new Vector2(xHor, yHor);
             // Standing on the ground clears the fall speed, so a fall starts from rest.
             if (controller.isGrounded) vSpeed = 0;
     
-            pricelaim();
-            changenumber();
+            aimCrosshair();
+            updateWeaponType();
             animator.SetInteger("Weapon_Type", type);
             if (wpc.weapons[wpc.currentWeaponId].bulletsInMag <= 0)
             {
@@ -184,7 +184,7 @@ private Animation anim;
             else
             {
 
-                changenumber();
+                updateWeaponType();
                 animator.SetInteger("Weapon_Type", type);
                 oneshot = false;
                 if (wpc.isFire)

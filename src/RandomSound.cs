@@ -13,12 +13,10 @@ public class RandomSound : MonoBehaviour {
 
 	/// <summary>
 	/// Picks one clip at random, waits one second, then plays it. Random.Range with ints excludes
-	/// the upper bound, so r stays within the array.
+	/// the upper bound, so the pick stays within the array.
 	/// </summary>
 	IEnumerator Play(){
-		int l = sounds.Length;
-		int r = Random.Range (0, l);
-		snd.clip = sounds [r];
+		snd.clip = sounds [Random.Range (0, sounds.Length)];
 		yield return new WaitForSeconds (1f);
 		snd.Play ();
 	}

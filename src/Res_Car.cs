@@ -70,22 +70,22 @@ public class Res_Car : MonoBehaviour
 		}
 	}
 
-	private GameObject closedobj(GameObject[] obj, GameObject target)
+	private GameObject closestObj(GameObject[] obj, GameObject target)
 	{
 		float dist = 10000;
 
 		if (obj.Length > 0)
 		{
-			GameObject closedobj = obj[Random.Range(0, obj.Length)];
+			GameObject closest = obj[Random.Range(0, obj.Length)];
 			for (int i = 0; i < obj.Length; i++)
 			{
 				if ((target.transform.position - obj[i].transform.position).sqrMagnitude < dist)
 				{
 					dist = (target.transform.position - obj[i].transform.position).sqrMagnitude;
-					closedobj = obj[i];
+					closest = obj[i];
 				}
 			}
-			return closedobj;
+			return closest;
 		}
 		else
 			return null;
@@ -97,7 +97,7 @@ public class Res_Car : MonoBehaviour
 		{
 
 			// Integer Random.Range leaves out its maximum, so num already lies in 0 to Length-1.
-			int num = (int)Mathf.Round(Random.Range(0 , carAIs.Length));
+			int num = Random.Range(0 , carAIs.Length);
 			if (num > carAIs.Length)
 			{
 				num = carAIs.Length;
@@ -108,11 +108,11 @@ public class Res_Car : MonoBehaviour
 			Vector3 direction = new Vector3(radius * Mathf.Sin(angle), 0, radius * Mathf.Cos(angle));
 
 
-			GameObject bot1 = Instantiate(carAIs[num], transform.position + direction, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))) as GameObject;
-			// With no tagged waypoints closedobj returns null, and this line throws.
-			currWP = closedobj(WP, bot1).transform;
-			bot1.name = "Car_player1";
-			Car car = bot1.GetComponent<Car>(); // где скрипт менеджера
+			GameObject newCar = Instantiate(carAIs[num], transform.position + direction, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))) as GameObject;
+			// With no tagged waypoints closestObj returns null, and this line throws.
+			currWP = closestObj(WP, newCar).transform;
+			newCar.name = "Car_player1";
+			Car car = newCar.GetComponent<Car>(); // где скрипт менеджера
 			car.res_Car = this;
 
 			car.current_wp = currWP.transform;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spawns random zombie prefabs on a circle around this object, one every botAddDelay seconds.
+/// Spawns random pedestrian prefabs on a circle around this object, one every botAddDelay seconds.
 /// </summary>
 public class Res_Man : MonoBehaviour {
   
@@ -54,9 +54,9 @@ public class Res_Man : MonoBehaviour {
             int angle = Random.Range(0, 360);
             // The integer angle is read as radians, like in the car spawner.
             Vector3 direction = new Vector3(radius * Mathf.Sin(angle), 0, radius * Mathf.Cos(angle));
-            GameObject car = Instantiate(bot[Random.Range(0, bot.Length)], transform.position + direction, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))) as GameObject;
+            GameObject pedestrian = Instantiate(bot[Random.Range(0, bot.Length)], transform.position + direction, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))) as GameObject;
             // Every prefab in bot needs an Ai_Man component, or this line throws.
-            car.GetComponent<Ai_Man>().res_Man = this;
+            pedestrian.GetComponent<Ai_Man>().res_Man = this;
 		}
 	}
 

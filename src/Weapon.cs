@@ -48,12 +48,12 @@ public class Weapon : MonoBehaviour {
     public bool isMiniGun;
     public Transform MiniGun_gun;
     public float MiniGun_speed;
-    float _minigunA;
+    float _minigunSpin;
 
     public bool fireBall;
     public GameObject fireP;
-    float _ft_s;
-    float _ft_max = 0.1f;
+    float _fireBallTime;
+    float _fireBallTimeMax = 0.1f;
 
     aim sanar;
 
@@ -93,7 +93,7 @@ public class Weapon : MonoBehaviour {
 
             if (fireBall)
             {
-                _ft_s = _ft_max;
+                _fireBallTime = _fireBallTimeMax;
                 fireP.transform.Rotate(0f, 0f, Random.Range(0, 180));
                 fireP.SetActive(true);
             }
@@ -220,15 +220,15 @@ public class Weapon : MonoBehaviour {
             {
                 // The minigun spin decays by 1.5% each frame and is capped at MiniGun_speed; each
                 // shot adds 1.75.
-                _minigunA *= 0.985f;
-                if (_minigunA > MiniGun_speed) { _minigunA = MiniGun_speed; }
+                _minigunSpin *= 0.985f;
+                if (_minigunSpin > MiniGun_speed) { _minigunSpin = MiniGun_speed; }
 
-                MiniGun_gun.Rotate(0, _minigunA, 0);
+                MiniGun_gun.Rotate(0, _minigunSpin, 0);
             }
-            if (fireBall && _ft_s > 0f)
+            if (fireBall && _fireBallTime > 0f)
             {
-                _ft_s -= Time.deltaTime;
-                if (_ft_s <= 0f) { fireP.SetActive(false); }
+                _fireBallTime -= Time.deltaTime;
+                if (_fireBallTime <= 0f) { fireP.SetActive(false); }
             }
         }
         if (isFlare)
@@ -252,36 +252,36 @@ public class Weapon : MonoBehaviour {
         {
             if (isMiniGun)
             {
-                _minigunA += 1.75f;
+                _minigunSpin += 1.75f;
             }
             // Any exception during the raycast refills the magazine and re-enables firing, so the
             // weapon cannot get stuck.
             try
             {
-                Vector3 forwarddistance;
+                Vector3 direction;
                 if (!isBot)
                 {
                     if (target != null)
                     {
                         // Players aim at the locked target if there is one, otherwise straight
                         // ahead; bots always shoot forward.
-                        forwarddistance = -gameObject.transform.position + target.position;
-                        forwarddistance.Normalize();
+                        direction = -gameObject.transform.position + target.position;
+                        direction.Normalize();
                     }
                     else
                     {
-                        forwarddistance = transform.forward;
+                        direction = transform.forward;
                     }
                 }
                 else
                 {
-                    forwarddistance = transform.forward;
+                    direction = transform.forward;
                 }
 
                 float rrr1 = Random.Range(-1f, 1f) * OFFSET;
                 float rrr2 = Random.Range(-1f, 1f) * OFFSET;
                 float rrr3 = Random.Range(-1f, 1f) * OFFSET;
-                Ray ray = new Ray(transform.position, forwarddistance);
+                Ray ray = new Ray(transform.position, direction);
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit, 1000f))
                 {
@@ -378,10 +378,10 @@ public class Weapon : MonoBehaviour {
 
             if (weaponGranade_rotation != 0)
             {
-                float rrr1 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                float rrr2 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                float rrr3 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                _bullet.GetComponent<Rigidbody>().AddTorque(new Vector3(rrr1, rrr2, rrr3));
+                float torqueX = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                float torqueY = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                float torqueZ = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                _bullet.GetComponent<Rigidbody>().AddTorque(new Vector3(torqueX, torqueY, torqueZ));
             }
 
             _bullet.transform.LookAt(transform.forward * 5f + transform.position);
@@ -397,13 +397,13 @@ public class Weapon : MonoBehaviour {
     /// </summary>
     public GameObject close2center(List<GameObject> obj, GameObject target)
     {
-        float bestTarget = 0.0f;
+        float bestDot = 0.0f;
         Vector3 directionToTarget = new Vector3();
         if (obj.Count > 0)
         {
             float dotProduct;
             // Starts from a random entry, which is returned when no dot product beats zero.
-            GameObject Target = obj[Random.Range(0, obj.Count)];
+            GameObject best = obj[Random.Range(0, obj.Count)];
             for (int i = 0; i < obj.Count; i++)
             {
                 if (obj[i] == null) continue;
@@ -423,19 +423,19 @@ public class Weapon : MonoBehaviour {
                     dotProduct = Vector3.Dot(Vector3.forward, directionToTarget);
 
 
-                    if (dotProduct > bestTarget)
+                    if (dotProduct > bestDot)
                     {
-                        bestTarget = dotProduct;
-                        Target = obj[i];
+                        bestDot = dotProduct;
+                        best = obj[i];
                     }
                 }
                 else
                 {
-                    Target = null;
+                    best = null;
                 }
 
             }
-            return Target;
+            return best;
         }
 
 
@@ -445,29 +445,29 @@ public class Weapon : MonoBehaviour {
     /// Returns the entry nearest to target by squared distance; entries 100 or more units away
     /// (squared 10000) never replace the first element.
     /// </summary>
-    public GameObject closedobj(List<GameObject> obj, GameObject target)
+    public GameObject closestObj(List<GameObject> obj, GameObject target)
     {
-        float bestTarget = 10000f;
+        float bestDistance = 10000f;
 
         if (obj.Count >= 1)
         {
-            GameObject Target = obj[0];
-            for (int a = 0; a < obj.Count; a++)
+            GameObject closest = obj[0];
+            for (int i = 0; i < obj.Count; i++)
             {
-                if (obj[a] != null)
+                if (obj[i] != null)
                 {
-                    if ((target.transform.position - obj[a].transform.position).sqrMagnitude < bestTarget)
+                    if ((target.transform.position - obj[i].transform.position).sqrMagnitude < bestDistance)
                     {
-                        bestTarget = (target.transform.position - obj[a].transform.position).sqrMagnitude;
+                        bestDistance = (target.transform.position - obj[i].transform.position).sqrMagnitude;
 
-                        Target = obj[a];
+                        closest = obj[i];
 
                     }
                 }
 
 
             }
-            return Target;
+            return closest;
         }
         return null;
     }

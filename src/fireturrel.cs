@@ -11,7 +11,7 @@ public class fireturrel : MonoBehaviour {
 	
 	public bool canFire;
 	public Transform firepoint;
-	int i;
+	int reloadFrames;
 
 	public bool isActive;
 
@@ -37,16 +37,16 @@ public class fireturrel : MonoBehaviour {
 
             if (weaponGranade_rotation != 0)
             {
-                float rrr1 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                float rrr2 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                float rrr3 = Random.Range(-1f, 1f) * weaponGranade_rotation;
-                _bullet.GetComponent<Rigidbody>().AddTorque(new Vector3(rrr1, rrr2, rrr3));
+                float torqueX = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                float torqueY = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                float torqueZ = Random.Range(-1f, 1f) * weaponGranade_rotation;
+                _bullet.GetComponent<Rigidbody>().AddTorque(new Vector3(torqueX, torqueY, torqueZ));
             }
 
             _bullet.transform.LookAt(firepoint.forward * 5f + firepoint.position);
             canFire = false;
             // Reload is counted in frames: about 40 updates.
-            i = 40;
+            reloadFrames = 40;
         }
 	}
 
@@ -60,8 +60,8 @@ public class fireturrel : MonoBehaviour {
             {
 
                 
-                i--;
-			if(i<=0 && !canFire)
+                reloadFrames--;
+			if(reloadFrames<=0 && !canFire)
                 {
                     canFire = true;
                 }
