@@ -9,11 +9,11 @@ public class GenerateCops : MonoBehaviour
 
     public int k;
 
-    private float i;
+    private float _t;
 
     private GameObject[] wps;
 
-    private GameObject tg;
+    private GameObject newCar;
 
     private GameObject player;
 
@@ -21,39 +21,39 @@ public class GenerateCops : MonoBehaviour
     {
         player = GameObject.Find("res_car");
         wps = GameObject.FindGameObjectsWithTag("WP");
-        foreach (GameObject a in wps)
+        foreach (GameObject wp in wps)
         {
             // Random.Range with ints excludes the upper bound, so each waypoint has a 1-in-k
             // chance; k of 1 or less means no car ever spawns.
             if (Random.Range(0, k) == 1)
             {
                 // Raised one unit above the waypoint so the car does not start inside the ground.
-                tg =
-                    Instantiate(cars[Random.Range(0, cars.Length)], a.transform.position + new Vector3(0f, 1f, 0f),
-                        a.transform.rotation) as GameObject;
-                tg.GetComponent<Car>().current_wp = a.transform;
+                newCar =
+                    Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + new Vector3(0f, 1f, 0f),
+                        wp.transform.rotation) as GameObject;
+                newCar.GetComponent<Car>().current_wp = wp.transform;
             }
         }
     }
 
     private void Update()
     {
-        i += Time.deltaTime;
-        if (i > 30f)
+        _t += Time.deltaTime;
+        if (_t > 30f)
         {
-            i = 0f;
-            foreach (GameObject a in wps)
+            _t = 0f;
+            foreach (GameObject wp in wps)
             {
                 if (Random.Range(0, k) == 1)
                 {
                     // New cars only appear at waypoints more than 50 units from "res_car", keeping
                     // spawns out of the player's view.
-                    if ((player.transform.position - a.transform.position).magnitude > 50)
+                    if ((player.transform.position - wp.transform.position).magnitude > 50)
                     {
-                        tg =
-                            Instantiate(cars[Random.Range(0, cars.Length)], a.transform.position + new Vector3(0f, 1f, 0f),
-                                a.transform.rotation) as GameObject;
-                        tg.GetComponent<Car>().current_wp = a.transform;
+                        newCar =
+                            Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + new Vector3(0f, 1f, 0f),
+                                wp.transform.rotation) as GameObject;
+                        newCar.GetComponent<Car>().current_wp = wp.transform;
                     }
                 }
             }

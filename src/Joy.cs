@@ -10,15 +10,15 @@ public class Joy : MonoBehaviour
 
     public GameObject pointer2;
 
-    private float k;
+    private float size;
 
     private void Awake()
     {
         // The joystick base is a square one fifth of the screen wide, 20 pixels from the
         // bottom-right corner; the knob is half that size, centred within it.
-        k = Screen.width / 5f;
-        pointer.GetComponent<GUITexture>().pixelInset = new Rect(Screen.width - k - 20f, 20f, k, k);
-        pointer2.GetComponent<GUITexture>().pixelInset = new Rect(Screen.width - k - 20f + k / 4f, 20f + k / 4f, k / 2f, k / 2f);
+        size = Screen.width / 5f;
+        pointer.GetComponent<GUITexture>().pixelInset = new Rect(Screen.width - size - 20f, 20f, size, size);
+        pointer2.GetComponent<GUITexture>().pixelInset = new Rect(Screen.width - size - 20f + size / 4f, 20f + size / 4f, size / 2f, size / 2f);
     }
 
     public void SetJoy(Vector2 v)

@@ -43,14 +43,14 @@ public class MissionFight : MonoBehaviour {
 		// player car while the by_auto button is active.
 		if(other.name == "FPSController" || other.tag == "car"){
 			// One random fight point is enabled and becomes the arrow target.
-			int var=Random.Range(0,fightpoints.Length);
-			fightpoints[var].SetActive(true);
+			int point=Random.Range(0,fightpoints.Length);
+			fightpoints[point].SetActive(true);
 			cc.mission = true;
 			// Random.Range with ints excludes the upper bound, so status is 2, 3 or 4.
 			cc.status = Random.Range(2, 5);
 			pc.missionFlag_Timer=true;
 			// Time limit is the distance to the point divided by 3; e.g. 90 units gives 30.
-			pc.mission_Timer=(fightpoints[var].transform.position-other.transform.position).magnitude/3;
+			pc.mission_Timer=(fightpoints[point].transform.position-other.transform.position).magnitude/3;
 			miss.enabled = true;
 			miss.text = "Move to point and destroy all enemies ";
 			destroy = true;
@@ -64,7 +64,7 @@ public class MissionFight : MonoBehaviour {
 			arrow.transform.localPosition = Vector3.zero;
 			arrow.transform.localEulerAngles = Vector3.zero;
 			arrow.GetComponent<arrow>().enabled = true;
-			arrow.GetComponent<arrow>().target= fightpoints[var].gameObject;
+			arrow.GetComponent<arrow>().target= fightpoints[point].gameObject;
 		}else if
 			(Control.GameController.by_auto_btn.activeSelf && other.name == "Car_player")
 		{

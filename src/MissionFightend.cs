@@ -14,7 +14,7 @@ public class MissionFightend : MonoBehaviour {
 float botMax;
 	public float radius = 40;
 float delay;
-	int col;
+	int killTarget;
 	bool Makebotaround;
 	GameObject arrow;
 	// Use this for initialization
@@ -45,7 +45,7 @@ float delay;
 			if(_t >delay){
 			// Spawning continues until the kills reach the random target; then this object
 			// deactivates.
-			if (pc.mission_Kills < col)
+			if (pc.mission_Kills < killTarget)
 				MakeBot ();
 				else
 				gameObject.SetActive(false);
@@ -66,10 +66,10 @@ float delay;
 			{
 				// The angle is passed to Cos and Sin as radians, so 0 to 359 is not a degree
 				// sweep.
-				int var = Random.Range (0, 360);
+				int angle = Random.Range (0, 360);
 				// Bots spawn on a circle of radius around the player, shifted by radius/2 on x and
 				// z.
-				Vector3 newPos = new Vector3 (radius * Mathf.Cos (var) +radius/2, 0, radius * Mathf.Sin (var)+radius/2);
+				Vector3 newPos = new Vector3 (radius * Mathf.Cos (angle) +radius/2, 0, radius * Mathf.Sin (angle)+radius/2);
 				Instantiate (
 					bot [Random.Range (0, bot.Length)], 
 					player.position + newPos, 
@@ -94,8 +94,8 @@ float delay;
 			Control.GameController.mission = false;
 			Control.GameController.status=0;	
 			Control.GameController.aggression = 0;
-			BotController[] bo = FindObjectsOfType<BotController>();
-			foreach (BotController b in bo)
+			BotController[] bots = FindObjectsOfType<BotController>();
+			foreach (BotController b in bots)
 			   {
 				Destroy(b.gameObject);
 			   }
@@ -103,8 +103,8 @@ float delay;
 			pc.mission_Kills=0;
 			pc.missionFlag_Kills=true;
 			// The kill target is 5 to 14, since the upper int bound is excluded.
-			col = Random.Range (5,15);
-			pc.missionFlag_KillsNeed = col;
+			killTarget = Random.Range (5,15);
+			pc.missionFlag_KillsNeed = killTarget;
 			miss.enabled = true;
 			Makebotaround = true;
 			pc.UpdateMissionGUI();

@@ -32,39 +32,39 @@ public class Wbarrel : MonoBehaviour {
 	
 	}
 
-	void Explossion ()
+	void Explode ()
 	{
 		// Instantiate
 		Instantiate (postEffect, transform.position, Quaternion.Euler (Vector3.zero));
 		Instantiate (explSnd, transform.position, Quaternion.Euler (Vector3.zero));
 		// Here we just find all the players and bots and calculate distance
-		GameObject[] DIEARRAY = GameObject.FindGameObjectsWithTag ("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag ("Player");
 		
-		foreach (GameObject Y in DIEARRAY) {
+		foreach (GameObject target in players) {
 			
-			float distanceToCar = Vector3.Distance (transform.position, Y.transform.position);
+			float distance = Vector3.Distance (transform.position, target.transform.position);
 			
-			if (distanceToCar < radius) {
+			if (distance < radius) {
 				
 				
 				// Damage falls off linearly with distance, e.g. radius 10, energy 5, distance 4
 				// gives (10-4)*5 = 30; the cast truncates toward zero.
-				int damage = (int)((radius - distanceToCar) * energy);
-				Y.GetComponent<Player> ().health -= damage;
+				int damage = (int)((radius - distance) * energy);
+				target.GetComponent<Player> ().health -= damage;
 				
 			}
 		}
 
-		GameObject[] botsD = GameObject.FindGameObjectsWithTag ("bot");
+		GameObject[] bots = GameObject.FindGameObjectsWithTag ("bot");
 
-		foreach (GameObject Y in botsD) {
+		foreach (GameObject target in bots) {
 			
-			float distanceToCar = Vector3.Distance (transform.position, Y.transform.position);
+			float distance = Vector3.Distance (transform.position, target.transform.position);
 			
-			if (distanceToCar < radius) {
+			if (distance < radius) {
 
-				int damage = (int)((radius - distanceToCar) * energy);
-				Y.GetComponent<Player> ().health -= damage;
+				int damage = (int)((radius - distance) * energy);
+				target.GetComponent<Player> ().health -= damage;
 			}
 
 		}
@@ -81,9 +81,9 @@ public class Wbarrel : MonoBehaviour {
 		if (health < starthealth / 1.5f) {
 			fxfire.SetActive(true);
 		}
-		// Explossion disables this script and destroys the object, so it runs at most once.
+		// Explode disables this script and destroys the object, so it runs at most once.
 		if (health <= 0f) {
-			Explossion();
+			Explode();
 		}
 	}
 }

@@ -22,16 +22,16 @@ public class WeaponController : MonoBehaviour {
         {   
             // Magazine counts are stored per location, e.g. key "w32" holds weapon 3 at location
             // 2.
-            int p = PlayerPrefs.GetInt("Location",1);
+            int location = PlayerPrefs.GetInt("Location",1);
 
             // Assumes at least seven weapons are assigned.
-            weapons[0].bulletsMag = PlayerPrefs.GetInt("w1"+p);
-            weapons[1].bulletsMag = PlayerPrefs.GetInt("w2"+p);
-            weapons[2].bulletsMag = PlayerPrefs.GetInt("w3"+p);
-            weapons[3].bulletsMag = PlayerPrefs.GetInt("w4"+p);
-            weapons[4].bulletsMag = PlayerPrefs.GetInt("w5"+p);
-            weapons[5].bulletsMag = PlayerPrefs.GetInt("w6"+p);
-            weapons[6].bulletsMag = PlayerPrefs.GetInt("w7"+p);
+            weapons[0].bulletsMag = PlayerPrefs.GetInt("w1"+location);
+            weapons[1].bulletsMag = PlayerPrefs.GetInt("w2"+location);
+            weapons[2].bulletsMag = PlayerPrefs.GetInt("w3"+location);
+            weapons[3].bulletsMag = PlayerPrefs.GetInt("w4"+location);
+            weapons[4].bulletsMag = PlayerPrefs.GetInt("w5"+location);
+            weapons[5].bulletsMag = PlayerPrefs.GetInt("w6"+location);
+            weapons[6].bulletsMag = PlayerPrefs.GetInt("w7"+location);
             // WeaponFix fills each magazine only where at least one magazine was loaded.
             weapons[0].WeaponFix();
             weapons[1].WeaponFix();
@@ -95,12 +95,12 @@ public class WeaponController : MonoBehaviour {
     }
 
 
-    public void ArtTo(Vector3 _v) {
-            arm.LookAt(_v);
-            float X = arm.rotation.eulerAngles.x;
-            float Y = arm.rotation.eulerAngles.y;
+    public void ArtTo(Vector3 point) {
+            arm.LookAt(point);
+            float pitch = arm.rotation.eulerAngles.x;
+            float yaw = arm.rotation.eulerAngles.y;
             // Zeroing roll keeps the arm level after LookAt.
-            arm.rotation = Quaternion.Euler(new Vector3(X, Y, 0));
+            arm.rotation = Quaternion.Euler(new Vector3(pitch, yaw, 0));
     }
 
     public void ChangeWeaponTo(int id)

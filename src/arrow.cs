@@ -7,7 +7,7 @@ public class arrow : MonoBehaviour {
 	private Control cc;
 	public GameObject arrowO;
 	public bool deliver;
-	int a;
+	int drop;
 	
 
 	PlayerController pc;
@@ -17,7 +17,7 @@ public class arrow : MonoBehaviour {
 		cc = FindObjectOfType<Control>();
 		pc = FindObjectOfType<PlayerController> ();
 		// The drop point is chosen once at Start.
-		a = Random.Range(0,deliverend.Length);
+		drop = Random.Range(0,deliverend.Length);
 	}
 	
 	// Update is called once per frame
@@ -44,11 +44,11 @@ public class arrow : MonoBehaviour {
 			{
 				// The first arrival reveals the drop point and retargets the arrow there; the
 				// second, at the drop point, completes the delivery.
-				if(!deliverend[a].activeSelf){
+				if(!deliverend[drop].activeSelf){
 					if(cc.by_auto_btn.activeSelf)
 					{
-						deliverend[a].SetActive(true);
-						target = deliverend[a];
+						deliverend[drop].SetActive(true);
+						target = deliverend[drop];
 						pc.missionFlag_steal = true;
 						pc.UpdMissionGUI();
 					}
@@ -56,7 +56,7 @@ public class arrow : MonoBehaviour {
 				
 					if(cc.by_auto_btn.activeSelf)
 					{
-						deliverend[a].SetActive(false);
+						deliverend[drop].SetActive(false);
 						cc.mission = false;
 						cc.status = 0;
 						cc.aggression = 0;
@@ -71,7 +71,7 @@ public class arrow : MonoBehaviour {
 						pc.UpdMissionGUI();
 						FindObjectOfType<missioncontroller>().ShowAll();
 						BotController[] bots = FindObjectsOfType<BotController>();
-						foreach(BotController _bc in bots){Destroy(_bc.gameObject);}
+						foreach(BotController bot in bots){Destroy(bot.gameObject);}
 						
 						enabled = false;
 						gameObject.SetActive(false);

@@ -30,7 +30,7 @@ public class botIsBosHitler : MonoBehaviour {
 	void MakeBot()
 	{
 		// Offset is uniform in a square of side 2*radius, not a circle.
-		Vector3 ssss = new Vector3(Random.Range(-radius,radius),0f,Random.Range(-radius,radius));
-		Instantiate(bot, transform.position + ssss, Quaternion.Euler(new Vector3(0f,Random.Range(0,360),0f)));
+		Vector3 offset = new Vector3(Random.Range(-radius,radius),0f,Random.Range(-radius,radius));
+		Instantiate(bot, transform.position + offset, Quaternion.Euler(new Vector3(0f,Random.Range(0,360),0f)));
 	}
 }

@@ -45,7 +45,7 @@ public class finish : MonoBehaviour {
 
 
 			BotController[] bots = FindObjectsOfType<BotController>();
-			foreach(BotController _bc in bots){Destroy(_bc.gameObject);}
+			foreach(BotController bot in bots){Destroy(bot.gameObject);}
 
             miss.enabled = true;
             miss.text = "Mission Complete";

@@ -9,8 +9,8 @@ public class spawnbotonwp : MonoBehaviour {
     public int k;
     public int countbot;
     GameObject[] wps;
-    GameObject tg;
-    float i;
+    GameObject newCar;
+    float _t;
 
     // Use this for initialization
     void Start() {
@@ -23,10 +23,10 @@ public class spawnbotonwp : MonoBehaviour {
             // Range excludes its upper bound, so each waypoint spawns a car with chance 1/k (k =
             // 40 gives 2.5%). k below 2 spawns none.
             if (Random.Range(0, k) == 1) {
-                tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+                newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
 
-                tg.GetComponent<Car>().current_wp = w.transform;
-                tg.GetComponent<Car>().spawnbot = this;
+                newCar.GetComponent<Car>().current_wp = w.transform;
+                newCar.GetComponent<Car>().spawnbot = this;
                 countbot++;
             }
         }
@@ -38,17 +38,17 @@ public class spawnbotonwp : MonoBehaviour {
         // k is forced to 40 each frame, so the inspector value only affects the Start pass. New
         // passes run every 40 s over waypoints cached in Start.
         k = 40;
-        i = i + Time.deltaTime;
-        if (i > 40) {
-            i = 0;
+        _t = _t + Time.deltaTime;
+        if (_t > 40) {
+            _t = 0;
             foreach (GameObject w in wps) {
 
 
                 if (Random.Range(0, k) == 1) {
-                    tg = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+                    newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
 
-                    tg.GetComponent<Car>().current_wp = w.transform;
-                    tg.GetComponent<Car>().spawnbot = this;
+                    newCar.GetComponent<Car>().current_wp = w.transform;
+                    newCar.GetComponent<Car>().spawnbot = this;
                     countbot++;
                 }
 
