@@ -3,7 +3,7 @@ using UnityEngine;
 public class Car_detected : MonoBehaviour {
 
     public GameObject ugon;
-    int i;
+    int entries;
 
     public Control control;
 
@@ -11,7 +11,7 @@ public class Car_detected : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        i = 0;
+        entries = 0;
     }
 
     /// <summary>
@@ -35,26 +35,26 @@ public class Car_detected : MonoBehaviour {
                     ugon.SetActive(true);
                 }
 
-                Cameras c = other.GetComponent<Cameras>();
+                Cameras cameras = other.GetComponent<Cameras>();
                 control.car_transform = other.transform;
                 control.carcontroll = control.car_transform.GetComponent<RCCCarControllerV2>();
                 control.carcontroll.useAccelerometerForSteer = Control.girocontrol;
                 control.carcontroll.steeringWheelControl = Control.rulecontrol;
-                control.View[0] = c.View[0];
-                control.View[1] = c.View[1];
-                control.View[2] = c.View[2];
-                control.View[3] = c.View[3];
-                control.View[4] = c.View[4];
-                control.name_car = c.name_car;
-                control.car_body = c.car_body;
-                control.car_salon = c.car_salon;
-                control.typecar = c.typecar;
-                i++;
+                control.View[0] = cameras.View[0];
+                control.View[1] = cameras.View[1];
+                control.View[2] = cameras.View[2];
+                control.View[3] = cameras.View[3];
+                control.View[4] = cameras.View[4];
+                control.name_car = cameras.name_car;
+                control.car_body = cameras.car_body;
+                control.car_salon = cameras.car_salon;
+                control.typecar = cameras.typecar;
+                entries++;
             }
 
-            // i counts entries since Start, so name_car is cleared only until some Car_player has
+            // entries counts Car_player entries since Start, so name_car is cleared only until one has
             // entered.
-            if (i == 0) {
+            if (entries == 0) {
                 control.name_car = "";
             }
         }

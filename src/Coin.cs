@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 public class Coin : MonoBehaviour {
-    private float _a;
+    private float _phase;
     private float _y;
     public int addMoney;
 
@@ -28,8 +28,8 @@ public class Coin : MonoBehaviour {
     /// rad/s, so one bob takes about 3.14 s.
     /// </summary>
     void Update() {
-        _a += Time.deltaTime * 2;
-        transform.position = new Vector3(transform.position.x, _y + Mathf.Sin(_a) * 0.125f, transform.position.z);
+        _phase += Time.deltaTime * 2;
+        transform.position = new Vector3(transform.position.x, _y + Mathf.Sin(_phase) * 0.125f, transform.position.z);
         transform.Rotate(new Vector3(0, 0, 150 * Time.deltaTime));
     }
 }

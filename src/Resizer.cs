@@ -4,12 +4,12 @@ public class Resizer : MonoBehaviour {
 
 	public GameObject[] btn;
 	
-	private Vector3[] vbtn;
+	private Vector3[] startPositions;
 	
-	private float cw;
-	private float ch;
-	private float k = 1f;
-    private float ck;
+	private float screenWidth;
+	private float screenHeight;
+	private float layoutAspect = 1f;
+    private float screenAspect;
 	
 	public float w = 4;
 	public float h = 3;
@@ -17,17 +17,17 @@ public class Resizer : MonoBehaviour {
 	
 	public void ResizeGUI()
 	{
-		k = w / h;
+		layoutAspect = w / h;
 
-		cw = Screen.width;
-		ch = Screen.height;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
         
-        ck = cw / ch;
+        screenAspect = screenWidth / screenHeight;
 
 		for (int i = 0; i < btn.Length; i++) {
-			// Only x is scaled, by the screen aspect relative to w:h. For example, a 4:3 layout (k
-			// 1.33) on 16:9 (1.78) moves x by about 1.33 times.
-			btn [i].transform.position = new Vector3 (vbtn [i].x * ck / k, vbtn [i].y, vbtn [i].z);
+			// Only x is scaled, by the screen aspect relative to w:h. For example, a 4:3 layout
+			// (layoutAspect 1.33) on 16:9 (1.78) moves x by about 1.33 times.
+			btn [i].transform.position = new Vector3 (startPositions [i].x * screenAspect / layoutAspect, startPositions [i].y, startPositions [i].z);
 		}
 	}
 	
@@ -35,10 +35,10 @@ public class Resizer : MonoBehaviour {
 	{
 		// Positions are captured once, so each resize starts from the original layout instead of
 		// compounding.
-		vbtn = new Vector3[btn.Length];
+		startPositions = new Vector3[btn.Length];
 		for (int i = 0; i < btn.Length; i++)
 		{
-		vbtn[i] = btn[i].transform.position;
+		startPositions[i] = btn[i].transform.position;
 		}
 		ResizeGUI();
 	}

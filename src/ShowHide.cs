@@ -7,7 +7,7 @@ public GameObject[] menu;
 public GameObject btn1;
 public GameObject btn2;
 	
-	private bool b;
+	private bool anyOpen;
 	private int i;
 	
 	/// <summary>
@@ -16,14 +16,14 @@ public GameObject btn2;
 	/// </summary>
 	void Update () {
 	
-		b = false;
+		anyOpen = false;
 
 		foreach (GameObject m in menu)
 		{
-			if (m.activeSelf) b = true;
+			if (m.activeSelf) anyOpen = true;
 		}
 		
-		if (b) 
+		if (anyOpen) 
 		{
 			if (!btn1.activeSelf) btn1.SetActive(true);
 			if (!btn2.activeSelf) btn2.SetActive(true);

@@ -96,30 +96,30 @@ public class UAZShopController : MonoBehaviour {
 	/// UpdateMarket.
 	/// </summary>
 	public void BuyStat(int num){
-		string st = string.Empty;
-		// Any other num leaves st empty, so the purchase reads and writes a key with an empty
+		string key = string.Empty;
+		// Any other num leaves key empty, so the purchase reads and writes a key with an empty
 		// name.
 		int price = 99999;
 		switch(num){
 		case 0:
-			st = "UAZSpeedLevel";
-			price = PlayerPrefs.GetInt (st, 0) * 400 + 400;
+			key = "UAZSpeedLevel";
+			price = PlayerPrefs.GetInt (key, 0) * 400 + 400;
 			break;
 		case 1:
-			st = "UAZFrictionLevel";
-			price = PlayerPrefs.GetInt (st, 0) * 500 + 500;
+			key = "UAZFrictionLevel";
+			price = PlayerPrefs.GetInt (key, 0) * 500 + 500;
 			break;
 		case 2:
-			st = "UAZWheelLevel";
-			price = PlayerPrefs.GetInt (st, 0) * 300 + 300;
+			key = "UAZWheelLevel";
+			price = PlayerPrefs.GetInt (key, 0) * 300 + 300;
 			break;
 		case 3:
-			st = "UAZHealthLevel";
-			price = PlayerPrefs.GetInt (st, 0) * 300 + 300;
+			key = "UAZHealthLevel";
+			price = PlayerPrefs.GetInt (key, 0) * 300 + 300;
 			break;
 		}
 
-		int level = PlayerPrefs.GetInt (st, 0) + 1;
+		int level = PlayerPrefs.GetInt (key, 0) + 1;
 
 		int money = PlayerPrefs.GetInt ("money", 0);
 
@@ -130,7 +130,7 @@ public class UAZShopController : MonoBehaviour {
 			if (money >= price) {
 				money -= price;
 				PlayerPrefs.SetInt ("money", money);
-				PlayerPrefs.SetInt (st, level);
+				PlayerPrefs.SetInt (key, level);
 			}
 		} else {
 			//SOLD

@@ -10,15 +10,15 @@ public class UAZTrack : MonoBehaviour {
 
 	public int ident;
 	/// <summary>
-	/// Builds a random chain of lenght linked waypoints starting next to a random point; lenght
+	/// Builds a random chain of length linked waypoints starting next to a random point; length
 	/// must be at least 2.
 	/// </summary>
-	public void Generate(int lenght){
+	public void Generate(int length){
 		UAZWP[] points = FindObjectsOfType<UAZWP> ();
 
-		track = new UAZWP[lenght];
+		track = new UAZWP[length];
 
-		trackLenght = new float[lenght - 1];
+		trackLenght = new float[length - 1];
 
 		int r = Random.Range (0, points.Length);
 		UAZWP p1 = points [r];
@@ -42,7 +42,7 @@ public class UAZTrack : MonoBehaviour {
 		trackLenght [0] = Vector3.Distance (track [0].transform.position, track [1].transform.position);
 
 		print (track[1].name );
-		for (int i = 2; i < lenght; i++) {
+		for (int i = 2; i < length; i++) {
 			do {
 				ran = Random.Range (0, track [i - 1].near.Length);			
 			} while (track [i - 1].near [ran] == track [i - 2]);

@@ -28,13 +28,13 @@ public class UI : MonoBehaviour {
 
 
     /// <summary>
-    /// Meant to be called every frame. u0 == 0 tracks press and release. Any other u0 on the mouse
-    /// path only updates x and y from the pointer.
+    /// Meant to be called every frame. pass == 0 tracks press and release. Any other pass on the
+    /// mouse path only updates x and y from the pointer.
     /// </summary>
-    public static void ButtonPick(Camera GUICam, int u0) {
+    public static void ButtonPick(Camera GUICam, int pass) {
 
         if (TouchPad == true) {
-            if (u0 == 0) {
+            if (pass == 0) {
 
                 foreach (Touch touch in Input.touches) {
 
@@ -71,7 +71,7 @@ public class UI : MonoBehaviour {
 
         } else {
 
-            if (u0 == 0) {
+            if (pass == 0) {
 
                 if (Input.GetMouseButton(0)) {
 

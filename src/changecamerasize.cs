@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class changecamerasize : MonoBehaviour {
 
-	Camera obj;
+	Camera cam;
 
 	public float width;
 	public float height;
@@ -13,7 +13,7 @@ public class changecamerasize : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		obj = gameObject.GetComponent<Camera>();
+		cam = gameObject.GetComponent<Camera>();
 
 
 
@@ -22,7 +22,7 @@ public class changecamerasize : MonoBehaviour {
 		height = Display.displays[0].systemHeight;
 		
 
-		Rect r = obj.rect;
+		Rect r = cam.rect;
 
 		// Picks the minimap viewport for 4:3, 16:9 or 16:10 within 0.01; other ratios keep the
 		// rect set in the scene.
@@ -45,7 +45,7 @@ public class changecamerasize : MonoBehaviour {
 				}
 
 
-		obj.rect = r;
+		cam.rect = r;
 
 	}
 	
@@ -53,11 +53,11 @@ public class changecamerasize : MonoBehaviour {
 	void Update () {
 		if(Control.GameController.by_auto_btn.activeSelf)
 		{
-			obj.orthographicSize = size;
+			cam.orthographicSize = size;
 		}
 		else
 		{
-			obj.orthographicSize = size1;
+			cam.orthographicSize = size1;
 		}
 	}
 }
