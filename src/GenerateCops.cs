@@ -29,7 +29,7 @@ public class GenerateCops : MonoBehaviour
             {
                 // Raised one unit above the waypoint so the car does not start inside the ground.
                 newCar =
-                    Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + new Vector3(0f, 1f, 0f),
+                    Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + Vector3.up,
                         wp.transform.rotation) as GameObject;
                 newCar.GetComponent<Car>().current_wp = wp.transform;
             }
@@ -51,7 +51,7 @@ public class GenerateCops : MonoBehaviour
                     if ((player.transform.position - wp.transform.position).magnitude > 50)
                     {
                         newCar =
-                            Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + new Vector3(0f, 1f, 0f),
+                            Instantiate(cars[Random.Range(0, cars.Length)], wp.transform.position + Vector3.up,
                                 wp.transform.rotation) as GameObject;
                         newCar.GetComponent<Car>().current_wp = wp.transform;
                     }

@@ -47,13 +47,13 @@ public class MenuManager : MonoBehaviour
 				}
 	}
 	//Set active menu gui
-	void SelectMenu(int i) {
+	void SelectMenu(int menu) {
 		LevelMenu.gameObject.SetActive(
-				i == levelsSelector ? true : false);
+				menu == levelsSelector ? true : false);
 		LocationsMenu.gameObject.SetActive(
-				i == locationsSelector ? true : false);
+				menu == locationsSelector ? true : false);
 		MainMenu.gameObject.SetActive(
-				i == mainMenuSelector ? true : false);
+				menu == mainMenuSelector ? true : false);
 	}
 
 	void LoadPlayerData()

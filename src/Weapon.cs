@@ -285,7 +285,7 @@ public class Weapon : MonoBehaviour {
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit, 1000f))
                 {
-                    Debug.DrawLine(ray.origin, hit.point, new Color(1, 0, 0), 0.1f);
+                    Debug.DrawLine(ray.origin, hit.point, Color.red, 0.1f);
 
                     if (isBot)
                     {
@@ -415,7 +415,7 @@ public class Weapon : MonoBehaviour {
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit, 1000f))
                 {
-                    Debug.DrawLine(ray.origin, hit.point, new Color(1, 0, 0), 0.1f);
+                    Debug.DrawLine(ray.origin, hit.point, Color.red, 0.1f);
                 }
                 if (hit.collider != null && hit.collider.tag == "Player")
                 {

@@ -23,7 +23,7 @@ public class spawnbotonwp : MonoBehaviour {
             // Range excludes its upper bound, so each waypoint spawns a car with chance 1/k (k =
             // 40 gives 2.5%). k below 2 spawns none.
             if (Random.Range(0, k) == 1) {
-                newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+                newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + Vector3.up, w.transform.rotation) as GameObject;
 
                 newCar.GetComponent<Car>().current_wp = w.transform;
                 newCar.GetComponent<Car>().spawnbot = this;
@@ -45,7 +45,7 @@ public class spawnbotonwp : MonoBehaviour {
 
 
                 if (Random.Range(0, k) == 1) {
-                    newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + new Vector3(0, 1, 0), w.transform.rotation) as GameObject;
+                    newCar = Instantiate(cars[Random.Range(0, cars.Length)], w.transform.position + Vector3.up, w.transform.rotation) as GameObject;
 
                     newCar.GetComponent<Car>().current_wp = w.transform;
                     newCar.GetComponent<Car>().spawnbot = this;
